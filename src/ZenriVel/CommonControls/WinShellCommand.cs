@@ -1,0 +1,181 @@
+using ZenriVel.DotNetShared;
+using ZenriVel.CommonControls.WinActivation;
+using Microsoft.Extensions.Logging;
+using Microsoft.VisualBasic;
+
+namespace ZenriVel.CommonControls;
+
+public static class WinShellCommand
+{
+    public static string? Execute(IShellCommandInfo sequence, ILogger logger)
+    {
+        if(!RALLEREXActivation.Instance.SupportsShellCommands)
+            return null;
+
+        if(!ShellCommands.Instance.TryGetEntry(sequence.CommandKey, out var cmd, out var style))
+            return null;
+        if(string.IsNullOrEmpty(cmd))
+            return null;
+        
+        var symbolized = CalcSymbols(cmd, sequence);
+        string? error = null;
+        try
+        {
+            Interaction.Shell(symbolized, (AppWinStyle)style);
+        }
+        catch(Exception err)
+        {
+            logger.LogError(err, "Failed executing shell command {cmd}", cmd);
+            error = Resources.CommandFailed + err.Message;
+        }
+
+        return error;
+    }
+
+    private static string CalcSymbols(string cmd, IShellCommandInfo sequence)
+    {
+        if(string.IsNullOrEmpty(cmd))
+            return string.Empty;
+        var time = DateTime.Now;
+        var end = cmd.Length;
+        var retval = string.Empty;
+        var pos = 0;
+        while(pos < end)
+        {
+            var newPos = cmd.IndexOf(Resources.ShellToken, pos, StringComparison.CurrentCulture);
+            if((newPos == -1) || (newPos == end - 1))
+            {
+                retval += cmd[pos..];
+                pos = end;
+                continue;
+            }
+            if(newPos != pos)
+            {
+                retval += cmd.Substring(pos, newPos - pos);
+                pos = newPos;
+                continue;
+            }
+            var endPos = cmd.IndexOf(Resources.ShellToken, pos + 1, StringComparison.CurrentCulture);
+            if(endPos < 0)
+            {
+                retval += cmd[pos..];
+                pos = end;
+                continue;
+            }
+            var symbol = cmd.Substring(pos, endPos - pos + 1);
+            switch(symbol)
+            {
+            case Resources.DayOfMoYshorthand:
+                break;
+            case Resources.EscapedShellToken:
+                retval += Resources.ShellToken;
+                break;
+            case Resources.DayOfMoYfullname:
+                retval += time.ToString("MM");
+                break;
+            case Resources.DayOfMolowercase:
+                retval += time.ToString("dd");
+                break;
+            case Resources.DayOfMoUpcase:
+                retval += time.ToString("dd");
+                break;
+            case Resources.DayOfYearfullname:
+                retval += time.ToString("yyyy");
+                break;
+            case Resources.DayOfYearUpcase:
+                retval += time.ToString("yyyy");
+                break;
+            case Resources.DayOfYearLowercase:
+                retval += time.ToString("yy");
+                break;
+            case Resources.DayOfWeekfulllname:
+                retval += time.DayOfYear.ToString("D");
+                break;
+            case Resources.DayLongname:
+                retval += time.ToString("D");
+                break;
+            case Resources.MonthName:
+                retval += time.ToString("MMMM");
+                break;
+            case Resources.DayOfWeekName:
+                retval += time.DayOfWeek.ToString();
+                break;
+            case Resources.DayOfWeekName2:
+                retval += time.ToString("dddd");
+                break;
+            case Resources.DayOfWeekName3:
+                retval += time.ToString("ddd");
+                break;
+            case Resources.DayShortName:
+                retval += time.ToString("%d");
+                break;
+            case Resources.TimName:
+                retval += time.ToString("HH");
+                break;
+            case Resources.TimNameU:
+                retval += time.ToString("%H");
+                break;
+            case Resources.MinNamel:
+                retval += time.ToString("mm");
+                break;
+            case Resources.MinNameU:
+                retval += time.ToString("%m");
+                break;
+            case Resources.TimeFullname:
+                retval += time.ToString("T");
+                break;
+            case Resources.ShortMusicAlbum:
+                retval += sequence.MusicAlbum ?? string.Empty;
+                break;
+            case Resources.ShortMusicArtist:
+                retval += sequence.MusicArtist ?? string.Empty;
+                break;
+            case Resources.FullMediaShort:
+                retval += Path.GetFileName(sequence.MediaFilename ?? string.Empty);
+                break;
+            case Resources.FullMediaLong:
+                retval += sequence.MediaFilename ?? string.Empty;
+                break;
+            case Resources.ShortMediaShort:
+                retval += Path.GetFileNameWithoutExtension(sequence.MediaFilename ?? string.Empty);
+                break;
+            case Resources.ShortMusicTitle:
+                retval += sequence.MusicTitle ?? string.Empty;
+                break;
+            case Resources.FullMusicAuthor:
+                retval += sequence.Author ?? string.Empty;
+                break;
+            case Resources.FullDateTime:
+                retval += sequence.CreatedAt ?? string.Empty;
+                break;
+            case Resources.FullSequenceShort:
+                retval += Path.GetFileName(sequence.Filepath ?? string.Empty);
+                break;
+            case Resources.FullSequenceLong:
+                retval += sequence.Filepath ?? string.Empty;
+                break;
+            case Resources.ShortSequence:
+                retval += Path.GetFileNameWithoutExtension(sequence.Filepath ?? string.Empty);
+                break;
+            case Resources.FullAuthor:
+                retval += sequence.ModifiedBy ?? string.Empty;
+                break;
+            default:
+                if(symbol.StartsWith("%env") && symbol.Length > 6)
+                {
+                    var len = symbol.Length - 1 - 5;
+                    var envvar = Environment.GetEnvironmentVariable(symbol.Substring(5, len));
+                    if(!string.IsNullOrEmpty(envvar))
+                    {
+                        retval += envvar;
+                    }
+                }
+                else
+                    retval += symbol;
+                break;
+            }
+            pos += symbol.Length;
+        }
+        return retval;
+    }
+}
