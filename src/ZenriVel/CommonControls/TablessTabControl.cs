@@ -13,7 +13,7 @@ public class TablessTabControl : TabControl
         if (m.Msg == 0x1328 && !DesignMode)
         {
             // Hide tabs by trapping the TCM_ADJUSTRECT message
-            m.Result = 1;
+            m.Result = (IntPtr)1;
         }
         else
             base.WndProc(ref m);

@@ -115,9 +115,9 @@ namespace ZenriVel.CommonControls.Properties {
             }
         }
 
-        internal static global::System.Drawing.Bitmap LORlogo5plus {
+        internal static global::System.Drawing.Bitmap EvviTix5plus {
             get {
-                object obj = ResourceManager.GetObject("LORlogo5plus", resourceCulture);
+                object obj = ResourceManager.GetObject("EvviTix5plus", resourceCulture);
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }

@@ -1,0 +1,77 @@
+using ZenriVel.CommonControls;
+
+namespace Example;
+
+/// <summary>
+/// A program using the library: one form hosting each of its controls once, and a button that
+/// asks for a number with InputNumber and shows what was entered.
+/// </summary>
+internal static class Program
+{
+    [System.STAThread]
+    private static void Main()
+    {
+        Application.EnableVisualStyles();
+        Application.Run(CreateMainForm());
+    }
+
+    private static Form CreateMainForm()
+    {
+        var form = new Form { Text = "ZenriVel.CommonControls example", ClientSize = new Size(640, 560) };
+        var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
+
+        var ask = new Button { Text = "Enter a number...", AutoSize = true };
+        var answer = new Label { AutoSize = true, Text = "No number entered yet" };
+        ask.Click += (_, _) =>
+        {
+            if (InputNumber.ShowDialog("Universe", "Enter a universe (hex)", 1, 512, 1, true, out var value) == DialogResult.OK)
+                answer.Text = $"You entered {value}";
+        };
+
+        var links = new LinkLabelKeywords { AutoSize = true, Text = "Open the Help or the Store" };
+        links.Keywords = "Help,Store";
+        links.LinkClicked += (_, e) => answer.Text = $"Link clicked: {links.Text.Substring(e.Link.Start, e.Link.Length)}";
+
+        var list = new ListBoxReorderable { AllowDrop = true, Height = 60 };
+        list.Items.AddRange(new object[] { "First", "Second", "Third" });
+
+        var meter = new MeterPanel { Size = new Size(200, 12), BackColor = Color.White };
+        meter.UpdateMeter(Color.Green, 0.4);
+
+        var sorter = new ListViewColumnSorter();
+        var listView = new ListView { View = View.Details, Height = 80, Width = 300, ListViewItemSorter = sorter };
+        listView.Columns.Add("Name", 150);
+        listView.Columns.Add("Size", 100);
+        foreach (var (name, size) in new[] { ("beta", 10), ("alpha", 9), ("gamma", 100) })
+            listView.Items.Add(new ListViewItem(new[] { name, size.ToString() }));
+        listView.ColumnClick += (_, e) =>
+        {
+            sorter.Order = sorter.SortColumn == e.Column && sorter.Order == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
+            sorter.SortColumn = e.Column;
+            listView.Sort();
+        };
+
+        var range = new SelectionRangeSlider { Width = 300, Height = 24 };
+        var slider = new Slider { ColorScheme = SliderColorScheme.Sepia };
+        var tabs = new TablessTabControl { Height = 40 };
+        tabs.TabPages.Add("One");
+        var trackShort = new TrackBarShort();
+        var trackLabels = new TrackBarWithLabels { Width = 200, LabelMin = "Slow", LabelMax = "Fast" };
+
+        var strip = new ToolStripEx { ClickThrough = true, Dock = DockStyle.None };
+        strip.Items.Add(new ToolStripCheckbox { Text = "Loop" });
+        strip.Items.Add(new ToolStripNumericUpDown { Maximum = 99, Value = 5 });
+        strip.Items.Add(new ToolStripPictureBox { PictureBoxImage = new Bitmap(16, 16) });
+        strip.Items.Add(new ToolStripRadioButtonSplit { Text = "A", RadioButtonGroupId = 1, Checked = true });
+        strip.Items.Add(new ToolStripRadioButtonSplit { Text = "B", RadioButtonGroupId = 1 });
+        strip.Items.Add(new ToolStripSlider());
+        strip.Items.Add(new ToolStripTrackbar { Maximum = 10 });
+
+        using (var sta = new STAThread())
+            answer.Text += $" (STA worker answered {sta.Invoke(new Func<int>(() => 42))})";
+
+        panel.Controls.AddRange(new Control[] { strip, ask, answer, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels });
+        form.Controls.Add(panel);
+        return form;
+    }
+}

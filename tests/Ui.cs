@@ -1,0 +1,35 @@
+using System.Reflection;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ZenriVel.CommonControls.Tests;
+
+/// <summary>
+/// Drives Windows Forms the way a user would where Mono offers no public way: raises a control's
+/// protected input handlers, and answers a modal dialog from a timer.
+/// </summary>
+internal static class Ui
+{
+    public static void Raise(object target, string handler, params object[] args) =>
+        target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
+            null, args.Select(a => a.GetType()).ToArray(), null)!.Invoke(target, args);
+
+    public static MouseEventArgs Mouse(int x, int y, MouseButtons button = MouseButtons.Left) => new(button, 1, x, y, 0);
+
+    /// <summary>Runs answer on the first open form of type T once it is shown.</summary>
+    public static void WhenShown<T>(Action<T> answer) where T : Form
+    {
+        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += (_, _) =>
+        {
+            var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            if (form == null) return;
+            timer.Dispose();
+            answer(form);
+        };
+        timer.Start();
+    }
+
+    public static IEnumerable<Control> All(Control parent) =>
+        parent.Controls.Cast<Control>().SelectMany(c => All(c).Prepend(c));
+}
