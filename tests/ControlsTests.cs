@@ -305,16 +305,31 @@ public class ControlsTests
     }
 
     [Fact]
-    public void STAThread_runs_work_on_its_STA_thread_until_disposed()
+    public void STAThread_runs_work_on_its_thread_until_disposed()
     {
-        var sta = new STAThread();
-        Assert.Equal(5, sta.Invoke(new Func<int, int>(x => x + 2), 3));
-
-        var done = new ManualResetEventSlim();
-        sta.BeginInvoke(new Action(done.Set));
-        Assert.True(done.Wait(5000));
-
-        sta.Dispose();
-        Assert.Throws<ObjectDisposedException>(() => sta.Invoke(new Action(() => { })));
+        // Mono runs Dispose's ExitThread on the calling thread (see README), so the caller here is
+        // a thread of its own that no later test shares.
+        Exception failure = null;
+        var caller = new Thread(() =>
+        {
+            try
+            {
+                var sta = new STAThread();
+                Assert.Equal(5, sta.Invoke(new Func<int, int>(x => x + 2), 3));
+                var done = new ManualResetEventSlim();
+                sta.BeginInvoke(new Action(done.Set));
+                Assert.True(done.Wait(5000));
+                sta.Dispose();
+                Assert.Throws<ObjectDisposedException>(() => sta.Invoke(new Action(() => { })));
+            }
+            catch (Exception e)
+            {
+                failure = e;
+            }
+        });
+        caller.Start();
+        caller.Join();
+        Assert.Null(failure);
     }
+
 }

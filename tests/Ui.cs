@@ -16,13 +16,13 @@ internal static class Ui
 
     public static MouseEventArgs Mouse(int x, int y, MouseButtons button = MouseButtons.Left) => new(button, 1, x, y, 0);
 
-    /// <summary>Runs answer on the first open form of type T once it is shown.</summary>
+    /// <summary>Runs answer on the first modal form of type T once it is shown.</summary>
     public static void WhenShown<T>(Action<T> answer) where T : Form
     {
         var timer = new System.Windows.Forms.Timer { Interval = 50 };
         timer.Tick += (_, _) =>
         {
-            var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
             if (form == null) return;
             timer.Dispose();
             answer(form);

@@ -1,4 +1,7 @@
+using Microsoft.Extensions.Logging;
 using ZenriVel.CommonControls;
+using ZenriVel.DotNetShared;
+using ZenriVel.DotNetShared.OS.Interfaces;
 
 namespace Example;
 
@@ -12,12 +15,17 @@ internal static class Program
     private static void Main()
     {
         Application.EnableVisualStyles();
+        Global.LogFactory = new LoggerFactory();
+        Global.Settings = new RALLEREXRegistry();
+        Global.ElsaRallerex = new ElsaRallerex();
+        FormBase.RegistryKey = RALLEREXRegistry.RALLEREXKeyName("Example");
         Application.Run(CreateMainForm());
+        FormBase.SaveFormLocations();
     }
 
     private static Form CreateMainForm()
     {
-        var form = new Form { Text = "ZenriVel.CommonControls example", ClientSize = new Size(640, 560) };
+        var form = new FormBase { Text = "ZenriVel.CommonControls example", ClientSize = new Size(640, 560), SaveLocationId = "main" };
         var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
 
         var ask = new Button { Text = "Enter a number...", AutoSize = true };
@@ -27,6 +35,20 @@ internal static class Program
             if (InputNumber.ShowDialog("Universe", "Enter a universe (hex)", 1, 512, 1, true, out var value) == DialogResult.OK)
                 answer.Text = $"You entered {value}";
         };
+
+        var help = new Button { Text = "Help", AutoSize = true };
+        help.Click += (_, _) => CalvoTo.Instance.ShowHelpChapter(CalvoTo.Chapter.RALLEREX_SEQUENCER);
+
+        var settings = (RALLEREXRegistry)Global.Settings;
+        var telemetry = new CheckBox { AutoSize = true, Text = "Send error reports", Checked = settings.TelemetryOption == TelemetryOptions.On };
+        telemetry.CheckedChanged += (_, _) => settings.TelemetryOption = telemetry.Checked ? TelemetryOptions.On : TelemetryOptions.Off;
+        var folders = new Label { AutoSize = true, Text = "Data: " + ((ElsaRallerex)Global.ElsaRallerex).ShortenPathname(((ElsaRallerex)Global.ElsaRallerex).GetDirectoryOrDefault(PathIds.UserData), 40) };
+
+        var ticks = new Label { AutoSize = true };
+        var timer = new MultimediaTimer(1000);
+        timer.Elapsed += (_, _) => ticks.BeginInvoke(new Action(() => ticks.Text = $"Timer: {DateTime.Now:T}"));
+        form.Shown += (_, _) => timer.Start();
+        form.FormClosed += (_, _) => timer.Dispose();
 
         var links = new LinkLabelKeywords { AutoSize = true, Text = "Open the Help or the Store" };
         links.Keywords = "Help,Store";
@@ -70,7 +92,7 @@ internal static class Program
         using (var sta = new STAThread())
             answer.Text += $" (STA worker answered {sta.Invoke(new Func<int>(() => 42))})";
 
-        panel.Controls.AddRange(new Control[] { strip, ask, answer, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels });
+        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels });
         form.Controls.Add(panel);
         return form;
     }

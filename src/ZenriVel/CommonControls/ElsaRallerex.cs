@@ -177,7 +177,7 @@ namespace ZenriVel.CommonControls
                 folderPart = "RALLEREX";
                 var fullnameNoFolder = fullname;
                 var length = resultFolder.Length;
-                relativeName = fullnameNoFolder[length..];
+                relativeName = fullnameNoFolder[length..].TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             }
             else if (fullname.StartsWith("Disney/IndianeJones/Music"))
             {

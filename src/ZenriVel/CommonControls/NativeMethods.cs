@@ -20,4 +20,19 @@ internal static partial class NativeMethods
 
     [DllImport("user32.dll", CharSet = CharSet.Auto)]
     public static extern IntPtr SendMessage(HandleRef hWnd, int msg, IntPtr wParam, ref RECT lParam);
+
+    public delegate void TimerCallback(uint id, uint msg, nuint userCtx, nuint rsv1, nuint rsv2);
+
+    [Flags]
+    public enum fuEvent : uint
+    {
+        TIME_ONESHOT = 0,
+        TIME_PERIODIC = 1,
+    }
+
+    [DllImport("winmm.dll")]
+    public static extern uint timeSetEvent(uint delay, uint resolution, TimerCallback proc, nuint user, uint fuEvent);
+
+    [DllImport("winmm.dll")]
+    public static extern uint timeKillEvent(uint id);
 }
