@@ -16,13 +16,7 @@ public class SharedTests
     }
 
     private static void SetDirectory(PathIds id, string path) =>
-        RALLEREXRegistry.SetStringValue(RALLEREXRegistry.SharedKeyName, id switch
-        {
-            PathIds.LocalApplicationData => "AppDataLocal",
-            PathIds.LocalLow => "AppDataLow",
-            PathIds.Roaming => "AppDataRoaming",
-            _ => id + @"\Directory",
-        }, path);
+        RALLEREXRegistry.SetStringValue(RALLEREXRegistry.SharedKeyName, RALLEREXRegistry.GetRegistryKey(id), path);
 
     [Fact]
     public void RALLEREXRegistry_writes_settings_that_a_new_instance_reads_back()
