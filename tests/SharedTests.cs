@@ -157,8 +157,7 @@ public class SharedTests
         string warning = null;
         WhenShown<Form>(box =>
         {
-            warning = string.Join(" ", box.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box)));
+            warning = MessageText(box);
             box.Close();
         });
         help.ShowHelpChapter(CalvoTo.Chapter.RALLEREX_SEQUENCER);

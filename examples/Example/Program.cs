@@ -6,8 +6,8 @@ using ZenriVel.DotNetShared.OS.Interfaces;
 namespace Example;
 
 /// <summary>
-/// A program using the library: one form hosting each of its controls once, and a button that
-/// asks for a number with InputNumber and shows what was entered.
+/// A program using the library: one form hosting each of its controls once, a button that asks
+/// for a number with InputNumber and shows what was entered, and one for each of its dialogs.
 /// </summary>
 internal static class Program
 {
@@ -21,6 +21,11 @@ internal static class Program
         FormBase.RegistryKey = RALLEREXRegistry.RALLEREXKeyName("Example");
         Application.Run(CreateMainForm());
         FormBase.SaveFormLocations();
+
+        // Under Mono, disposing an STAThread ends every message loop (see README), so the
+        // example uses one only once its window is closed.
+        using (var sta = new STAThread())
+            Console.WriteLine($"STA worker answered {sta.Invoke(new Func<int>(() => 42))}");
     }
 
     private static Form CreateMainForm()
@@ -43,6 +48,20 @@ internal static class Program
         var telemetry = new CheckBox { AutoSize = true, Text = "Send error reports", Checked = settings.TelemetryOption == TelemetryOptions.On };
         telemetry.CheckedChanged += (_, _) => settings.TelemetryOption = telemetry.Checked ? TelemetryOptions.On : TelemetryOptions.Off;
         var folders = new Label { AutoSize = true, Text = "Data: " + ((ElsaRallerex)Global.ElsaRallerex).ShortenPathname(((ElsaRallerex)Global.ElsaRallerex).GetDirectoryOrDefault(PathIds.UserData), 40) };
+
+        var installed = new Label { AutoSize = true, Text = "Install up to date: " + ZenriVel.CommonControls.PostInstall.PostInstall.VerifyRegistryUpToDate(true) };
+        var copy = new Button { Text = "Copy a folder...", AutoSize = true };
+        copy.Click += (_, _) =>
+        {
+            using var pick = new FolderBrowserDialog { Description = "Folder to copy" };
+            if (pick.ShowDialog() != DialogResult.OK)
+                return;
+            using var wait = new ZenriVel.CommonControls.PostInstall.FormCopyFileWait { FromPath = pick.SelectedPath, ToPath = pick.SelectedPath + " copy" };
+            wait.ShowDialog();
+            answer.Text = wait.Warnings ?? $"Copied to {wait.ToPath}";
+        };
+        var demo = new Button { Text = "Demo mode notice...", AutoSize = true };
+        demo.Click += (_, _) => { using var notice = new FormDemoMode(); notice.ShowDialog(); };
 
         var ticks = new Label { AutoSize = true };
         var timer = new MultimediaTimer(1000);
@@ -89,10 +108,8 @@ internal static class Program
         strip.Items.Add(new ToolStripSlider());
         strip.Items.Add(new ToolStripTrackbar { Maximum = 10 });
 
-        using (var sta = new STAThread())
-            answer.Text += $" (STA worker answered {sta.Invoke(new Func<int>(() => 42))})";
 
-        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels });
+        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels, installed, copy, demo });
         form.Controls.Add(panel);
         return form;
     }
