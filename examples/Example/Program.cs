@@ -18,6 +18,7 @@ internal static class Program
         Global.LogFactory = new LoggerFactory();
         Global.Settings = new RALLEREXRegistry();
         Global.ElsaRallerex = new ElsaRallerex();
+        RALLEREXActivation.Instance = new ZenriVel.CommonControls.WinActivation.Activation();
         FormBase.RegistryKey = RALLEREXRegistry.RALLEREXKeyName("Example");
         Application.Run(CreateMainForm());
         FormBase.SaveFormLocations();
@@ -62,6 +63,16 @@ internal static class Program
         };
         var demo = new Button { Text = "Demo mode notice...", AutoSize = true };
         demo.Click += (_, _) => { using var notice = new FormDemoMode(); notice.ShowDialog(); };
+
+        var system = new WinSystemInfo();
+        var licence = new Label { AutoSize = true, Text = $"Licence: {RALLEREXActivation.Instance.FeatureLevelName}, {system.AppBits}-bit {system.OsName}" };
+        var register = new Button { Text = "Register online", AutoSize = true };
+        register.Click += async (_, _) =>
+        {
+            var inet = new ZenriVel.CommonControls.WinActivation.ActivationInet();
+            inet.RegistrationError += (_, e) => licence.BeginInvoke(new Action(() => licence.Text = "Registration failed: " + e.Text));
+            await inet.SendAsync("Example user", "NO-KEY", RALLEREXActivation.Instance.ComputerID, false);
+        };
 
         var ticks = new Label { AutoSize = true };
         var timer = new MultimediaTimer(1000);
@@ -109,7 +120,7 @@ internal static class Program
         strip.Items.Add(new ToolStripTrackbar { Maximum = 10 });
 
 
-        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels, installed, copy, demo });
+        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels, installed, copy, demo, licence, register });
         form.Controls.Add(panel);
         return form;
     }

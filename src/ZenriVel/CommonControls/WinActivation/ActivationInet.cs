@@ -213,7 +213,7 @@ public class ActivationInet
     {
         var ret = new Dictionary<string, string>();
         var data = new byte[16];
-        RandomNumberGenerator.Fill(data);
+        using (var random = RandomNumberGenerator.Create()) random.GetBytes(data);
         byte[]? sig = DeriveKey(data);
 
         string[] loadIn =
