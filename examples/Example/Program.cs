@@ -1,4 +1,3 @@
-using Microsoft.Extensions.Logging;
 using ZenriVel.CommonControls;
 using ZenriVel.DotNetShared;
 using ZenriVel.DotNetShared.OS.Interfaces;
@@ -15,7 +14,7 @@ internal static class Program
     private static void Main()
     {
         Application.EnableVisualStyles();
-        Global.LogFactory = new LoggerFactory();
+        Global.LogFactory = logFactory.LogFactory;
         Global.Settings = new RALLEREXRegistry();
         Global.ElsaRallerex = new ElsaRallerex();
         RALLEREXActivation.Instance = new ZenriVel.CommonControls.WinActivation.Activation();
@@ -28,6 +27,8 @@ internal static class Program
         using (var sta = new STAThread())
             Console.WriteLine($"STA worker answered {sta.Invoke(new Func<int>(() => 42))}");
     }
+
+    private static readonly RALLEREXLogFactory logFactory = new(Path.Combine(Path.GetTempPath(), "ZenriVel example logs"));
 
     private static Form CreateMainForm()
     {
@@ -73,6 +74,9 @@ internal static class Program
             inet.RegistrationError += (_, e) => licence.BeginInvoke(new Action(() => licence.Text = "Registration failed: " + e.Text));
             await inet.SendAsync("Example user", "NO-KEY", RALLEREXActivation.Instance.ComputerID, false);
         };
+
+        var crash = new Button { Text = "Report an error...", AutoSize = true };
+        crash.Click += async (_, _) => await LogTransmit.UnhandledException(logFactory, "Example", new InvalidOperationException("An error the example raised"));
 
         var ticks = new Label { AutoSize = true };
         var timer = new MultimediaTimer(1000);
@@ -120,7 +124,7 @@ internal static class Program
         strip.Items.Add(new ToolStripTrackbar { Maximum = 10 });
 
 
-        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels, installed, copy, demo, licence, register });
+        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels, installed, copy, demo, licence, register, crash });
         form.Controls.Add(panel);
         return form;
     }

@@ -69,6 +69,10 @@ public static class LogTransmit
         {
             //Do nothing, we dont care about this error, we are already dealing with another error
         }
+        finally
+        {
+            _unhandledExceptionOpen = false;
+        }
     }
 
 
