@@ -45,7 +45,7 @@ public class SharedTests
         Assert.Equal((SKColors.Red, SKColors.Black, new SKColor(0, 0, 255)), (again.CustomForeColor, again.CustomBackColor, again.CustomMarkerColor));
         Assert.True(again.UseSpectrogramColors);
         Assert.Equal("Rainbow", again.SpectrogramColorScheme);
-        Assert.Equal(@"\ABC", RALLEREXRegistry.NetworkKey);
+        Assert.Equal("NetworkABC", RALLEREXRegistry.NetworkKey);
     }
 
     [Fact]

@@ -19,7 +19,11 @@ internal static class Program
         Global.ElsaRallerex = new ElsaRallerex();
         RALLEREXActivation.Instance = new ZenriVel.CommonControls.WinActivation.Activation();
         FormBase.RegistryKey = RALLEREXRegistry.RALLEREXKeyName("Example");
-        Application.Run(CreateMainForm());
+        using (WinNetworkPrefLoader.StartMonitoring())
+        {
+            WinNetworkPrefLoader.Load();
+            Application.Run(CreateMainForm());
+        }
         FormBase.SaveFormLocations();
 
         // Under Mono, disposing an STAThread ends every message loop (see README), so the
@@ -78,6 +82,19 @@ internal static class Program
         var crash = new Button { Text = "Report an error...", AutoSize = true };
         crash.Click += async (_, _) => await LogTransmit.UnhandledException(logFactory, "Example", new InvalidOperationException("An error the example raised"));
 
+        var networks = new Label { AutoSize = true, Text = $"Network listener port: {NetworkPreferences.Instance.CommListenerPort}" };
+        NetworkPreferences.Instance.Updated += (_, _) => networks.BeginInvoke(new Action(() => networks.Text = $"Network listener port: {NetworkPreferences.Instance.CommListenerPort} (reloaded)"));
+        var export = new Button { Text = "Export networks", AutoSize = true };
+        export.Click += (_, _) =>
+        {
+            new WinNetworkPrefLoader().Save();
+            var worker = new System.ComponentModel.BackgroundWorker();
+            var file = Path.Combine(Path.GetTempPath(), "ZenriVel example networks.reg");
+            worker.DoWork += WinNetworkPrefLoader.BackgroundWorkerExport_DoWork;
+            worker.RunWorkerCompleted += (_, _) => answer.Text = "Networks exported to " + file;
+            worker.RunWorkerAsync(file);
+        };
+
         var ticks = new Label { AutoSize = true };
         var timer = new MultimediaTimer(1000);
         timer.Elapsed += (_, _) => ticks.BeginInvoke(new Action(() => ticks.Text = $"Timer: {DateTime.Now:T}"));
@@ -124,7 +141,7 @@ internal static class Program
         strip.Items.Add(new ToolStripTrackbar { Maximum = 10 });
 
 
-        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels, installed, copy, demo, licence, register, crash });
+        panel.Controls.AddRange(new Control[] { strip, ask, answer, help, telemetry, folders, ticks, links, list, meter, listView, range, slider, tabs, trackShort, trackLabels, installed, copy, demo, licence, register, crash, networks, export });
         form.Controls.Add(panel);
         return form;
     }

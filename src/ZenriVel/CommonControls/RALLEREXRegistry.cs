@@ -92,7 +92,7 @@ public class RALLEREXRegistry : INotifyPropertyChanged, ISettings
             string? net = GetStringValue(subKeyName, Constants.NetworkIdKey);
 
             if ( !string.IsNullOrEmpty( net ) )
-                key = @"\" + net;
+                key = NetworkKeyPrefix + net;
 
             return key;
         }

@@ -12,6 +12,36 @@ using Microsoft.Win32;
 #pragma warning disable CA1063
 public class WinNetworkPrefLoader : IDisposable
 {
+    // Where Save writes a configuration and Load finds it again: the key
+    // Shared\<NetworkGuid><id>, whose id Networks\<NetworkValueName> holds.
+    private const string Networks = Constants.NetworkSubKey;
+    private const string NetworkValueName = Constants.NetworkIdKey;
+    private const string NetworkGuid = RALLEREXRegistry.NetworkKeyPrefix;
+    private const string SaveTime = "SaveTime";
+    private const string DateTimeFormatCode = "s";
+    private const string CommListenerPort = "CommListenerPort";
+    private const string NetworkRALLEREX = "RALLEREX ";
+    private const string NetworkDMX = "DMX Universe ";
+    private const string RALLEREXNetworkPort = "Port";
+    private const string RALLEREXNetworkEnhanced = "Enhanced";
+    private const string RALLEREXNetworkUseLegacy = "UseLegacy";
+    private const string RALLEREXNetworkSpeedValue = "Speed";
+    private const string RALLEREXNetworkComment = "Comment";
+    private const string DMXTransport = "Transport";
+    private const string DMXAdapter = "Adapter";
+    private const string DMXAdapterProtocol = "AdapterProtocol";
+    private const string DMXLANAddress = "LANAddress";
+    private const string DMXLANType = "LANType";
+    private const string DMXPortNumber = "PortNumber";
+    private const string DMXAdjust = "AdjustArtNetUniverse";
+    private const string DMXComment = "Comment";
+
+    // The registry console tool that exports and imports keys; under Mono, the stand-in built
+    // from stubs/reg beside the library.
+    private const string RegPath = @"HKEY_CURRENT_USER\";
+    private const string EXPORT_TEMP_KEY_NAME = "NetworkExportTemp";
+    public static readonly string ExePath = OperatingSystem.IsWindows() ? "reg.exe" : Path.Combine(AppContext.BaseDirectory, "reg.exe");
+
     private static readonly ILogger Logger = Global.LogFactory.CreateLogger<NetworkPreferences>();
 
     private RegistryMonitor? _networkRegistryMonitor;
@@ -153,7 +183,7 @@ public class WinNetworkPrefLoader : IDisposable
             {
                 foreach (var subKey in all.GetSubKeyNames())
                 {
-                    if (subKey.StartsWith(NetworkGuid) && !subKey.Equals(newKey, StringComparison.OrdinalIgnoreCase))
+                    if (subKey.StartsWith(NetworkGuid, StringComparison.OrdinalIgnoreCase) && !subKey.Equals(newKey, StringComparison.OrdinalIgnoreCase))
                     {
                         using var single = all.OpenSubKey(subKey);
 
