@@ -23,7 +23,7 @@ public class RegistryMonitor : IDisposable
     /// <summary>What counts as a change: Key for subkeys, Value for values.</summary>
     public RegChangeNotifyFilter RegChangeNotifyFilter { get; set; } = RegChangeNotifyFilter.Key | RegChangeNotifyFilter.Value;
 
-    public int PollInterval { get; set; } = 100;
+    private const int PollInterval = 100;
 
     public void Start()
     {

@@ -6,7 +6,6 @@ namespace ZenriVel.DotNetShared;
 public class DirectoryCopier
 {
     private readonly ILogger? logger;
-    private readonly List<string> warnings = new();
 
     public DirectoryCopier(ILogger? logger)
     {
@@ -24,42 +23,38 @@ public class DirectoryCopier
     {
         return Task.Run(() =>
         {
-            warnings.Clear();
-            CopyFolder(new DirectoryInfo(from), to, recursive, skip ?? Array.Empty<string>(), overwrite, progress, cancellationToken);
+            var warnings = new List<string>();
+            var skipNames = skip ?? Array.Empty<string>();
+            var folders = new Stack<(DirectoryInfo Source, string Target)>();
+            folders.Push((new DirectoryInfo(from), to));
+            while (folders.Count > 0)
+            {
+                var (source, target) = folders.Pop();
+                Directory.CreateDirectory(target);
+                foreach (var file in source.GetFiles().Where(f => !skipNames.Contains(f.Name, StringComparer.OrdinalIgnoreCase)))
+                {
+                    cancellationToken.ThrowIfCancellationRequested();
+                    var targetFile = Path.Combine(target, file.Name);
+                    if (!overwrite && File.Exists(targetFile))
+                        continue;
+                    try
+                    {
+                        file.CopyTo(targetFile, overwrite);
+                        progress?.Report(targetFile);
+                    }
+                    catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
+                    {
+                        var warning = $"{file.FullName} was not copied: {ex.Message}";
+                        logger?.LogWarning("{Warning}", warning);
+                        warnings.Add(warning);
+                    }
+                }
+                if (recursive)
+                    foreach (var folder in source.GetDirectories().Where(d => !skipNames.Contains(d.Name, StringComparer.OrdinalIgnoreCase)))
+                        folders.Push((folder, Path.Combine(target, folder.Name)));
+            }
             if (warnings.Count > 0)
                 throw new IOException(string.Join(Environment.NewLine, warnings));
         }, cancellationToken);
-    }
-
-    private void CopyFolder(DirectoryInfo source, string to, bool recursive, string[] skip, bool overwrite, IProgress<string>? progress, CancellationToken cancellationToken)
-    {
-        Directory.CreateDirectory(to);
-        foreach (var file in source.GetFiles())
-        {
-            cancellationToken.ThrowIfCancellationRequested();
-            if (skip.Contains(file.Name, StringComparer.OrdinalIgnoreCase))
-                continue;
-            var target = Path.Combine(to, file.Name);
-            if (!overwrite && File.Exists(target))
-                continue;
-            try
-            {
-                file.CopyTo(target, overwrite);
-                progress?.Report(target);
-            }
-            catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
-            {
-                var warning = $"{file.FullName} was not copied: {ex.Message}";
-                logger?.LogWarning("{Warning}", warning);
-                warnings.Add(warning);
-            }
-        }
-        if (!recursive)
-            return;
-        foreach (var folder in source.GetDirectories())
-        {
-            if (!skip.Contains(folder.Name, StringComparer.OrdinalIgnoreCase))
-                CopyFolder(folder, Path.Combine(to, folder.Name), recursive, skip, overwrite, progress, cancellationToken);
-        }
     }
 }

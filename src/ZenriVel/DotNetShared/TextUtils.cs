@@ -9,7 +9,7 @@ public static class TextUtils
     public static string Sha256(string text, Encoding encoding)
     {
         using var sha = SHA256.Create();
-        return string.Concat(sha.ComputeHash(encoding.GetBytes(text)).Select(b => b.ToString("X2")));
+        return sha.ComputeHash(encoding.GetBytes(text)).ByteArrayToHexString();
     }
 
     /// <summary>The bytes written as pairs of hex digits; throws FormatException on anything else.</summary>
