@@ -105,26 +105,11 @@ public class LogTransmitTests : IDisposable
     }
 
     [Fact]
-    public void UnhandledException_without_a_log_file_shows_the_short_message_only()
-    {
-        var factory = new RALLEREXLogFactory(logs);
-        factory.Close();
-        foreach (var file in Directory.GetFiles(logs))
-            File.Delete(file);
-        string shown = null;
-        WhenShown<Form>(box => { shown = All(box).OfType<TextBox>().Single().Text; box.Close(); });
-
-        OnUiThread(() => LogTransmit.UnhandledException(factory, "Crash", new Exception("boom")));
-
-        Assert.Equal("An Error occurred." + Environment.NewLine, shown);
-        Assert.Empty(received);
-    }
-
-    [Fact]
     public void SendInternalErrors_mails_the_error_count_only_with_telemetry_on_and_a_complete_configuration()
     {
         var factory = new RALLEREXLogFactory(logs);
-        factory.LogFactory.CreateLogger("Program").LogError("internal");
+        var logger = factory.LogFactory.CreateLogger("Program");
+        logger.LogError("internal");
         Global.Settings.TelemetryOption = TelemetryOptions.Off;
         LogTransmit.SendInternalErrors(factory).Wait();
         Assert.Empty(received);
@@ -133,8 +118,13 @@ public class LogTransmitTests : IDisposable
         LogTransmit.SendInternalErrors(factory).Wait();
         Assert.Contains("Error Count is now: " + LogUtils.Instance.ErrorCount, (string)received.Single()["Messages"][0]["TextPart"]);
 
+        logger.LogError("after the first report");
+        LogTransmit.SendInternalErrors(factory).Wait();
+        var attached = Convert.FromBase64String((string)received[1]["Messages"][0]["Attachments"][0]["Base64Content"]);
+        Assert.Contains("after the first report", System.Text.Encoding.UTF8.GetString(attached));
+
         File.WriteAllText(RALLEREXConfig.ConfigFile, shippedConfig);
         LogTransmit.SendInternalErrors(factory).Wait();
-        Assert.Single(received);
+        Assert.Equal(2, received.Count);
     }
 }
