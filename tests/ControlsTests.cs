@@ -235,7 +235,8 @@ public class ControlsTests
         Assert.Equal(new[] { true, false, false, true }, new[] { a.Checked, b.Checked, c.Checked, other.Checked });
 
         other.RadioButtonGroupId = 1;
-        Assert.False(other.Checked || a.Checked);
+        Assert.False(other.Checked);
+        Assert.True(a.Checked);
     }
 
     [Fact]

@@ -109,7 +109,7 @@ public class ToolStripRadioButtonSplit : ToolStripSplitButton, IToolStripRadioBu
         var count = Parent.Items.OfType<IToolStripRadioButton>().Count(x => x.RadioButtonGroupId == RadioButtonGroupId && x.Checked);
         if (count > 1)
         {
-            Checked = false;
+            SetCheckValue(false);
         }
     }
 }
