@@ -84,6 +84,8 @@ public class SharedTests
         var longName = Path.Combine(root, "PlaybackCache", new string('x', 300) + ".mp3");
         var hashed = elsa.CanonizedAudioFilename(longName);
         Assert.Equal(Path.Combine(root, "Cache", "Audio", TextUtils.Sha256(longName.ToLowerInvariant(), System.Text.Encoding.Unicode)) + ".wav", hashed);
+        Assert.Equal(Path.Combine(root, "Cache", "Audio", "srv/media/tune.mp3") + ".wav", elsa.CanonizedAudioFilename("/srv/media/tune.mp3"));
+        Assert.Equal(Path.Combine(root, "CachedBlogs", "blog/post-7.html"), elsa.GetOfflinePath(ElsaRallerex.RALLEREXServerDefault + "/blog/post-7.html"));
     }
 
     [Fact]
@@ -101,6 +103,8 @@ public class SharedTests
         var shortened = elsa.ShortenPathname("/music/" + new string('a', 40) + "/album/" + new string('b', 20) + "/track.wav", 50);
         Assert.EndsWith(@"\...\album\" + new string('b', 20) + @"\track.wav", shortened);
         Assert.True(shortened.Length <= 50);
+        var middleKept = elsa.ShortenPathname("/a/" + new string('b', 30) + "/cc/" + new string('e', 21) + "/ff/g.wav", 30);
+        Assert.True(middleKept.Length <= 30, middleKept);
     }
 
     [Fact]

@@ -120,7 +120,7 @@ namespace ZenriVel.CommonControls
             if (offlineFolder == null || string.IsNullOrEmpty(url) || !url.StartsWith(RALLEREXServer, StringComparison.Ordinal))
                 return null;
 
-            var localFilePart = url[RALLEREXServer.Length..];
+            var localFilePart = url[RALLEREXServer.Length..].TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 
             return Path.Combine(offlineFolder, localFilePart);
         }
@@ -189,7 +189,7 @@ namespace ZenriVel.CommonControls
             else
             {
                 folderPart = string.Empty;
-                relativeName = fullname.Replace(":", string.Empty);
+                relativeName = fullname.Replace(":", string.Empty).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             }
 
             string result = string.Concat(Path.Combine(basedir, folderPart, relativeName), fileExt);
@@ -336,7 +336,7 @@ namespace ZenriVel.CommonControls
                     break;
 
                 if (secondPart < lastPath)
-                    tempLength -= pathparts[++secondPart].Length - 1;
+                    tempLength -= pathparts[secondPart++].Length - 1;
 
                 if (longestPathIndex == 0 && secondPart == lastPath)
                     break;
