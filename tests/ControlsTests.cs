@@ -264,8 +264,9 @@ public class ControlsTests
     [Fact]
     public void TrackBarWithLabels_draws_its_labels_after_the_native_paint()
     {
-        using var form = new Form { BackColor = Color.White, ForeColor = Color.Black };
-        var bar = new TrackBarWithLabels { Width = 200, Height = 45, LabelMin = "MIN", LabelMax = "MAX" };
+        // The labels take the parent's ForeColor, a red that nothing else on the bar uses.
+        using var form = new Form { BackColor = Color.White, ForeColor = Color.Red };
+        var bar = new TrackBarWithLabels { Width = 200, Height = 45, ForeColor = Color.Black, LabelMin = "MIN", LabelMax = "MAX" };
         form.Controls.Add(bar);
         form.Show();
         Application.DoEvents();
@@ -274,9 +275,10 @@ public class ControlsTests
         using var bitmap = new Bitmap(200, 45);
         using (var g = Graphics.FromImage(bitmap))
             g.CopyFromScreen(bar.PointToScreen(Point.Empty), Point.Empty, bitmap.Size);
-        var dark = Enumerable.Range(0, 40).SelectMany(x => Enumerable.Range(25, 20).Select(y => bitmap.GetPixel(x, y)))
-            .Count(p => p.GetBrightness() < 0.5);
-        Assert.True(dark > 0);
+        int RedIn(int fromX) => Enumerable.Range(fromX, 40).SelectMany(x => Enumerable.Range(25, 20).Select(y => bitmap.GetPixel(x, y)))
+            .Count(p => p.R > 200 && p.G < 100 && p.B < 100);
+        Assert.True(RedIn(0) > 0, "LabelMin");
+        Assert.True(RedIn(160) > 0, "LabelMax");
     }
 
     [Fact]
