@@ -116,7 +116,7 @@ internal static class Program
         listView.Columns.Add("Name", 150);
         listView.Columns.Add("Size", 100);
         foreach (var (name, size) in new[] { ("beta", 10), ("alpha", 9), ("gamma", 100) })
-            listView.Items.Add(new ListViewItem(new[] { name, size.ToString() }));
+            listView.Items.Add(new ListViewItem(new[] { name, size.ToString() })).SubItems[1].Tag = size;
         listView.ColumnClick += (_, e) =>
         {
             sorter.Order = sorter.SortColumn == e.Column && sorter.Order == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
