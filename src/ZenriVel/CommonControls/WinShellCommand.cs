@@ -2,6 +2,7 @@ using ZenriVel.DotNetShared;
 using ZenriVel.CommonControls.WinActivation;
 using Microsoft.Extensions.Logging;
 using Microsoft.VisualBasic;
+using System.Text;
 
 namespace ZenriVel.CommonControls;
 
@@ -17,7 +18,9 @@ public static class WinShellCommand
         if(string.IsNullOrEmpty(cmd))
             return null;
         
-        var symbolized = CalcSymbols(cmd, sequence);
+        // Each argument of the command is filled in and quoted on its own, so a sequence's fields
+        // stay inside the argument that names them.
+        var symbolized = string.Join(" ", SplitArguments(cmd).Select(arg => QuoteArgument(CalcSymbols(arg, sequence))));
         string? error = null;
         try
         {
@@ -66,6 +69,7 @@ public static class WinShellCommand
             switch(symbol)
             {
             case Resources.DayOfMoYshorthand:
+                retval += time.ToString("%M");
                 break;
             case Resources.EscapedShellToken:
                 retval += Resources.ShellToken;
@@ -177,5 +181,73 @@ public static class WinShellCommand
             pos += symbol.Length;
         }
         return retval;
+    }
+
+    // Splits a command line into its arguments as Windows programs read it.
+    private static List<string> SplitArguments(string cmd)
+    {
+        var args = new List<string>();
+        var arg = new StringBuilder();
+        bool quoted = false, inArg = false;
+        for(var i = 0; i < cmd.Length; i++)
+        {
+            var slashes = 0;
+            while(i < cmd.Length && cmd[i] == '\\')
+            {
+                slashes++;
+                i++;
+            }
+            inArg |= slashes > 0;
+            if(i < cmd.Length && cmd[i] == '"')
+            {
+                arg.Append('\\', slashes / 2);
+                if(slashes % 2 == 1)
+                    arg.Append('"');
+                else
+                    quoted = !quoted;
+                inArg = true;
+                continue;
+            }
+            arg.Append('\\', slashes);
+            if(i == cmd.Length)
+                break;
+            if(!quoted && char.IsWhiteSpace(cmd[i]))
+            {
+                if(inArg)
+                    args.Add(arg.ToString());
+                arg.Clear();
+                inArg = false;
+                continue;
+            }
+            arg.Append(cmd[i]);
+            inArg = true;
+        }
+        if(inArg)
+            args.Add(arg.ToString());
+        return args;
+    }
+
+    // Quotes an argument so that a Windows program reads it back whole.
+    private static string QuoteArgument(string arg)
+    {
+        if(arg.Length > 0 && arg.IndexOfAny(new[] { ' ', '\t', '"' }) < 0)
+            return arg;
+        var quoted = new StringBuilder("\"");
+        for(var i = 0; i < arg.Length; i++)
+        {
+            var slashes = 0;
+            while(i < arg.Length && arg[i] == '\\')
+            {
+                slashes++;
+                i++;
+            }
+            if(i == arg.Length)
+            {
+                quoted.Append('\\', slashes * 2);
+                break;
+            }
+            quoted.Append('\\', arg[i] == '"' ? slashes * 2 + 1 : slashes).Append(arg[i]);
+        }
+        return quoted.Append('"').ToString();
     }
 }
