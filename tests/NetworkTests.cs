@@ -126,6 +126,8 @@ public class NetworkTests
             loader.BackgroundWorkerImport_DoWork(null, new DoWorkEventArgs("a\"b.reg"));
             Assert.False(File.Exists(file));
             Assert.Equal(before, RALLEREXRegistry.NetworkKey);
+
+            Assert.Throws<IOException>(() => WinNetworkPrefLoader.BackgroundWorkerExport_DoWork(null, new DoWorkEventArgs(Path.Combine(file, "networks.reg"))));
         }
         finally
         {

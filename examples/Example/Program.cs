@@ -91,7 +91,7 @@ internal static class Program
             var worker = new System.ComponentModel.BackgroundWorker();
             var file = Path.Combine(Path.GetTempPath(), "ZenriVel example networks.reg");
             worker.DoWork += WinNetworkPrefLoader.BackgroundWorkerExport_DoWork;
-            worker.RunWorkerCompleted += (_, _) => answer.Text = "Networks exported to " + file;
+            worker.RunWorkerCompleted += (_, done) => answer.Text = done.Error?.Message ?? "Networks exported to " + file;
             worker.RunWorkerAsync(file);
         };
 

@@ -19,7 +19,7 @@ internal static class Program
             switch (args.Length > 0 ? args[0].ToLowerInvariant() : "")
             {
                 case "delete":
-                    Registry.CurrentUser.DeleteSubKeyTree(KeyPath(args[1]), false);
+                    Registry.CurrentUser.DeleteSubKeyTree(KeyPath(args[1]));
                     return 0;
                 case "copy":
                     using (var from = Registry.CurrentUser.OpenSubKey(KeyPath(args[1])))

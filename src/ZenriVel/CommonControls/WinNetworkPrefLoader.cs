@@ -233,7 +233,7 @@ public class WinNetworkPrefLoader : IDisposable
     }
 
 
-    private static void RunRegExeCommand(string args)
+    private static void RunRegExeCommand(string args, bool mustSucceed = true)
     {
         var commandPs = new Process { StartInfo = { FileName = ExePath, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, CreateNoWindow = true, Arguments = args } };
 
@@ -241,8 +241,10 @@ public class WinNetworkPrefLoader : IDisposable
         {
             commandPs.Start();
             commandPs.StandardOutput.ReadToEnd();
-            commandPs.StandardError.ReadToEnd();
+            var error = commandPs.StandardError.ReadToEnd();
             commandPs.WaitForExit();
+            if (mustSucceed && commandPs.ExitCode != 0)
+                throw new IOException($"{ExePath} {args} failed: {error}");
         }
         finally
         {
@@ -273,7 +275,7 @@ public class WinNetworkPrefLoader : IDisposable
         var currentKeyPath = RegPath + RALLEREXRegistry.SharedSubKeyName(currentKey);
 
         // Delete the temp key if it was not deleted last time
-        RunRegExeCommand($@"delete ""{tempKeyName}"" /f");
+        RunRegExeCommand($@"delete ""{tempKeyName}"" /f", false);
 
         //copy current to temp
         RunRegExeCommand($@"copy ""{currentKeyPath}"" ""{tempKeyName}"" /f");
@@ -301,7 +303,7 @@ public class WinNetworkPrefLoader : IDisposable
         var destKeyName = @"HKEY_CURRENT_USER\" + RALLEREXRegistry.SharedSubKeyName(destSubKey);
 
         //Delete/clear out any temp keys
-        RunRegExeCommand($@"delete ""{realKeyName}"" /f");
+        RunRegExeCommand($@"delete ""{realKeyName}"" /f", false);
 
         //Import the file
         RunRegExeCommand($@"Import ""{filePath}"" /reg:64");
