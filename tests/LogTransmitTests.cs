@@ -98,10 +98,15 @@ public class LogTransmitTests : IDisposable
         var mail = (JObject)received.Single()["Messages"][0];
         Assert.Equal("from@example.com", (string)mail["From"]["Email"]);
         Assert.Equal("to@example.com", (string)mail["To"][0]["Email"]);
-        Assert.EndsWith(" v" + PostInstall.PostInstall.AppVersionPublic, (string)mail["Subject"]);
+        Assert.EndsWith(" v" + PostInstall.PostInstall.AppVersion.ToString(3), (string)mail["Subject"]);
         Assert.Contains("boom", (string)mail["TextPart"]);
         var attached = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String((string)mail["Attachments"][0]["Base64Content"]));
         Assert.Contains("started", attached);
+
+        var later = false;
+        WhenShown<Form>(box => { later = true; ButtonOf(box, DialogResult.No).PerformClick(); });
+        OnUiThread(() => LogTransmit.UnhandledException(factory, "Crash", new Exception("later")));
+        Assert.True(later);
     }
 
     [Fact]

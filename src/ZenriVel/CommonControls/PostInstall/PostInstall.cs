@@ -32,9 +32,9 @@ namespace ZenriVel.CommonControls.PostInstall
         public static Version AppVersion => version;
 
         /// <summary>
-        /// Joins Major, Minor and Revision with dots and skips the Build component.
+        /// Joins Major, Minor and Build with dots and skips the Revision component.
         /// </summary>
-        public static string AppVersionPublic => AppVersion.Major.ToString() + "." + AppVersion.Minor.ToString() + "." + AppVersion.Revision.ToString();
+        public static string AppVersionPublic => AppVersion.Major.ToString() + "." + AppVersion.Minor.ToString() + "." + AppVersion.Build.ToString();
 
         static PostInstall()
         {
