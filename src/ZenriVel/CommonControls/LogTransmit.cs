@@ -109,7 +109,7 @@ public static class LogTransmit
             var bytes = await File.ReadAllBytesAsync(logFilepath).ConfigureAwait(false);
             var logFileContent = Convert.ToBase64String(bytes);
             var filename = Path.GetFileName(logFilepath);
-            var attachmentType = filename.Contains("_WARN3_",StringComparison.OrdinalIgnoreCase) ? "text/html" : "logs/txt";
+            var attachmentType = filename.Contains("_WARN3_",StringComparison.OrdinalIgnoreCase) ? "text/html" : "text/plain";
 
             var client = new MailjetClient(config.MailjetApiKey, config.MailjetSecretKey);
             var requestCrash = new MailjetRequest
@@ -142,11 +142,11 @@ public static class LogTransmit
                     }}});
             
             var response = await client.PostAsync(requestCrash).ConfigureAwait(false);
-            result = response.IsSuccessStatusCode ? "Thank you! The error has been sent.\n\nSorry about all of that :-(" : result + $"Uh Oh! Something happened while trying to send the error message! ({response.StatusCode})\n\nBut we tried! ";
+            result = response.IsSuccessStatusCode ? "Thank you! The error has been sent.\n\nSorry about all of that :-(" : $"Uh Oh! Something happened while trying to send the error message! ({response.StatusCode})\n\nBut we tried! ";
         }
-        catch (Exception)
+        catch (Exception e)
         {
-            //Do nothing, we dont care about this error, we are already dealing with another error
+            result = $"Uh Oh! Something happened while trying to send the error message! ({e.Message})\n\nBut we tried! ";
         }
 
         return result;
