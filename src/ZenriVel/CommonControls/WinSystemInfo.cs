@@ -19,7 +19,9 @@ public class WinSystemInfo : ISystemInfo
         // get cpu description
         try
         {
-            var cpuInformation = (from ManagementObject mObj in new ManagementObjectSearcher("select Name from Win32_Processor").Get() select mObj).First();
+            using var searcher = new ManagementObjectSearcher("select Name from Win32_Processor");
+            using var results = searcher.Get();
+            using var cpuInformation = (from ManagementObject mObj in results select mObj).First();
             CpuName = CleanWMIName((string)cpuInformation["Name"]);
         }
         catch(Exception)
@@ -29,7 +31,9 @@ public class WinSystemInfo : ISystemInfo
         
         try
         {
-            var osInformation = (from ManagementObject mObj in new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem").Get() select mObj).First();
+            using var searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
+            using var results = searcher.Get();
+            using var osInformation = (from ManagementObject mObj in results select mObj).First();
             OsName = ((string)osInformation["Caption"]).Trim();    
         }
         catch(Exception)
@@ -39,7 +43,9 @@ public class WinSystemInfo : ISystemInfo
 
         try
         {
-            var osArchInformation = (from ManagementObject mObj in new ManagementObjectSearcher("SELECT OSArchitecture FROM Win32_OperatingSystem").Get() select mObj).First();
+            using var searcher = new ManagementObjectSearcher("SELECT OSArchitecture FROM Win32_OperatingSystem");
+            using var results = searcher.Get();
+            using var osArchInformation = (from ManagementObject mObj in results select mObj).First();
             OsArchitecture = (string)osArchInformation["OSArchitecture"];
         }
         catch(Exception)
@@ -49,7 +55,9 @@ public class WinSystemInfo : ISystemInfo
         
         try
         {
-            var osVerInformation = (from ManagementObject mObj in new ManagementObjectSearcher("SELECT Version FROM Win32_OperatingSystem").Get() select mObj).First();
+            using var searcher = new ManagementObjectSearcher("SELECT Version FROM Win32_OperatingSystem");
+            using var results = searcher.Get();
+            using var osVerInformation = (from ManagementObject mObj in results select mObj).First();
             OsVersion = (string)osVerInformation["Version"];
         }
         catch(Exception)
@@ -60,8 +68,9 @@ public class WinSystemInfo : ISystemInfo
         // get graphics description
         try
         {
-            var mo = new ManagementObjectSearcher("SELECT Name FROM Win32_VideoController");
-            foreach (var o in mo.Get().OfType<ManagementObject>())
+            using var mo = new ManagementObjectSearcher("SELECT Name FROM Win32_VideoController");
+            using var results = mo.Get();
+            foreach (var o in results.OfType<ManagementObject>())
             {
                 if (o["Name"] is not string name || string.IsNullOrWhiteSpace(name))
                 {
@@ -88,7 +97,7 @@ public class WinSystemInfo : ISystemInfo
         if(string.IsNullOrEmpty(name))
             return string.Empty;
         return name
-            .Replace("(R)", "™")
+            .Replace("(R)", "®")
             .Replace("(C)", "©")
             .Replace("(TM)", "™")
             .Replace("(tm)", "™")
