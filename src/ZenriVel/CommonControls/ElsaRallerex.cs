@@ -154,14 +154,14 @@ namespace ZenriVel.CommonControls
             }
 
             var animationSuffix = isAnimation ? "-animation" : string.Empty;
-            var fileExt = $"{flagsName}-{Math.Max(0, previewRev)}{extention}{animationSuffix}";
+            var fileExt = $"{flagsName}-{Math.Max(0, previewRev)}{animationSuffix}{extention}";
 
             return CanonicalFilename(sequenceFilename, PathIds.PlaybackCache, "Playback", fileExt);
         }
 
         public string CanonicalFilename(string relOrFullPath, PathIds pathId, string internalFolder, string fileExt)
         {
-            var fullname = ResolveFilePath(relOrFullPath, PathIds.PlaybackCache);
+            var fullname = ResolveFilePath(relOrFullPath, pathId);
             var resultFolder = GetDirectory(pathId);
             var userDataRoot = GetDirectory(PathIds.Cache);
 
