@@ -26,12 +26,13 @@ public class ControlsTests
     }
 
     [Fact]
-    public void LinkLabelKeywords_refuses_a_keyword_contained_in_an_earlier_one()
+    public void LinkLabelKeywords_refuses_a_keyword_contained_in_another()
     {
-        var label = new LinkLabelKeywords();
+        var label = new LinkLabelKeywords { Text = "ipsum 1" };
         Assert.Throws<ArgumentOutOfRangeException>(() => label.Keywords = "ipsum 1,ipsum");
-        label.Keywords = "ipsum,ipsum 1";
-        Assert.Equal("ipsum,ipsum 1", label.Keywords);
+        Assert.Throws<ArgumentOutOfRangeException>(() => label.Keywords = "ipsum,ipsum 1");
+        label.Keywords = "ipsum 1,lorem";
+        Assert.Equal("ipsum 1,lorem", label.Keywords);
     }
 
     [Fact]
@@ -50,6 +51,14 @@ public class ControlsTests
 
         Assert.Equal(new[] { "A", "C", "D", "B", "E" }, list.Items.Cast<string>());
         Assert.Equal(3, list.SelectedIndex);
+
+        var scroll = (System.Windows.Forms.Timer)typeof(ListBoxReorderable).GetField("timerScroll", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(list);
+        typeof(ListBoxReorderable).GetField("dragStarted", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(list, true);
+        Cursor.Position = list.PointToScreen(new Point(5, 1));
+        Raise(list, "OnDragOver", new DragEventArgs(new DataObject("B"), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+        Assert.True(scroll.Enabled);
+        Raise(list, "OnDragLeave", EventArgs.Empty);
+        Assert.False(scroll.Enabled);
     }
 
     [Fact]
@@ -112,20 +121,20 @@ public class ControlsTests
     [Fact]
     public void SelectionRangeSlider_moves_the_nearer_thumb_and_keeps_the_minimum_range()
     {
-        var slider = new SelectionRangeSlider { Width = 200, Height = 20 };
+        var slider = new SelectionRangeSlider { Width = 212, Height = 20 };
         var changes = 0;
         slider.SelectionChanged += (_, _) => changes++;
 
-        Raise(slider, "OnMouseDown", Mouse(40, 5));
-        Raise(slider, "OnMouseMove", Mouse(50, 5));
-        Raise(slider, "OnMouseUp", Mouse(50, 5));
+        Raise(slider, "OnMouseDown", Mouse(46, 5));
+        Raise(slider, "OnMouseMove", Mouse(56, 5));
+        Raise(slider, "OnMouseUp", Mouse(56, 5));
         Assert.Equal((25, 100), (slider.SelectedMin, slider.SelectedMax));
 
-        Raise(slider, "OnMouseDown", Mouse(190, 5));
-        Raise(slider, "OnMouseMove", Mouse(60, 5));
+        Raise(slider, "OnMouseDown", Mouse(196, 5));
+        Raise(slider, "OnMouseMove", Mouse(66, 5));
         Assert.Equal(95, slider.SelectedMax);
-        Raise(slider, "OnMouseMove", Mouse(70, 5));
-        Raise(slider, "OnMouseUp", Mouse(70, 5));
+        Raise(slider, "OnMouseMove", Mouse(76, 5));
+        Raise(slider, "OnMouseUp", Mouse(76, 5));
         Assert.Equal((25, 35), (slider.SelectedMin, slider.SelectedMax));
 
         slider.SelectedMax = 30;
@@ -160,6 +169,19 @@ public class ControlsTests
         using var bitmap = new Bitmap(108, 20);
         using var g = Graphics.FromImage(bitmap);
         Raise(slider, "OnPaint", new PaintEventArgs(g, slider.ClientRectangle));
+
+        slider.Width = 208;
+        Assert.Equal(50, slider.Value);
+        Assert.Equal(3, changes);
+
+        using var form = new Form();
+        var next = new TextBox();
+        form.Controls.AddRange(new Control[] { slider, next });
+        form.Show();
+        slider.Focus();
+        var tab = Message.Create(slider.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);
+        Assert.True(slider.PreProcessMessage(ref tab));
+        Assert.True(next.Focused);
     }
 
     private static SliderThumbState ThumbState(Slider slider) =>
@@ -203,7 +225,11 @@ public class ControlsTests
     [Fact]
     public void ToolStripNumericUpDown_and_PictureBox_pass_through_to_their_controls()
     {
-        var number = new ToolStripNumericUpDown { Maximum = 50, Value = 20, DecimalPlaces = 1 };
+        var number = new ToolStripNumericUpDown { Maximum = 50, DecimalPlaces = 1 };
+        var value = System.ComponentModel.TypeDescriptor.GetProperties(number)["Value"];
+        Assert.False(value.ShouldSerializeValue(number));
+        number.Value = 20;
+        Assert.True(value.ShouldSerializeValue(number));
         Assert.Equal(20, number.NumericUpDownControl.Value);
         Assert.Throws<ArgumentOutOfRangeException>(() => number.Value = 51);
 

@@ -132,6 +132,7 @@ namespace ZenriVel.CommonControls
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            base.OnMouseDown(e);
             // Any other button ends a drag, so later moves change nothing.
             if (e.Button != MouseButtons.Left)
             {
@@ -139,9 +140,9 @@ namespace ZenriVel.CommonControls
                 return;
             }
 
-            // Maps the pixel to a scale value with integer arithmetic: Width 200, Min 0, Max 100
-            // and X 50 give 25.
-            var mouseValue = Min + e.X * (Max - Min) / Width;
+            // Maps the pixel to a scale value on the track OnPaint draws, with integer arithmetic:
+            // Width 212, Min 0, Max 100 and X 56 give 25.
+            var mouseValue = Min + (e.X - 6) * (Max - Min) / (Width - 12);
             var distanceToMin = Math.Abs(mouseValue - SelectedMin);
             var distanceToMax = Math.Abs(mouseValue - SelectedMax);
             var distance = Math.Min(distanceToMin, distanceToMax);
@@ -156,7 +157,8 @@ namespace ZenriVel.CommonControls
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            int mouseValue = Min + e.X * (Max - Min) / Width;
+            base.OnMouseMove(e);
+            int mouseValue = Min + (e.X - 6) * (Max - Min) / (Width - 12);
             // Values the setters reject are ignored, so a thumb stops MinRange short of the other
             // instead of crossing it.
             if (movingMode == MovingMode.MovingMin)
@@ -167,6 +169,7 @@ namespace ZenriVel.CommonControls
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            base.OnMouseUp(e);
             movingMode = MovingMode.None;
             // Repaints so the thumb drawn hot during the drag returns to normal.
             Invalidate();

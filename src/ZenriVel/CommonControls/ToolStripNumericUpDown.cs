@@ -65,7 +65,7 @@ public class ToolStripNumericUpDown : ToolStripControlHost
     /// <summary>
     /// Current value.
     /// </summary>
-    [DefaultValue(1),
+    [DefaultValue(typeof(decimal), "0"),
     Description("The current value of the numeric up-down control."),
     Category("Data")]
     public decimal Value

@@ -47,11 +47,12 @@ namespace System.Windows.Forms // NOSONAR
                     foreach (string keyword in value.Split(','))
                     {
                         var trimmedKeyword = keyword.Trim();
-                        // Only keywords already in the list are searched for the new one, so
-                        // "ipsum 1,ipsum" throws while "ipsum,ipsum 1" is accepted, and a repeated
-                        // keyword always throws. On a throw, the list keeps the entries added so
-                        // far and the links are not rebuilt.
-                        if (keywords.Any(k => k.IndexOf(trimmedKeyword, StringComparison.InvariantCultureIgnoreCase) >= 0))
+                        // A keyword contained in another, in either order, throws, since their links
+                        // would overlap; so do "ipsum 1,ipsum", "ipsum,ipsum 1" and a repeated
+                        // keyword. On a throw, the list keeps the entries added so far and the links
+                        // are not rebuilt.
+                        if (keywords.Any(k => k.IndexOf(trimmedKeyword, StringComparison.InvariantCultureIgnoreCase) >= 0
+                            || trimmedKeyword.IndexOf(k, StringComparison.InvariantCultureIgnoreCase) >= 0))
                         {
                             throw new ArgumentOutOfRangeException("Keywords", "One keyword is contained in another");
                         }
@@ -88,8 +89,7 @@ namespace System.Windows.Forms // NOSONAR
                 if (keyword.Length > 0)
                 {
                     var index = 0;
-                    //this loop might match the same index multiple times when more than one keyword exist
-                    //for example: keyword1="ipsum 1", keyword2="ipsum", on "ipsum 1": link1 found, link2 found, link1 ignored (duplicated)
+                    //the Keywords setter refuses a keyword contained in another, so two keywords never match at the same index
                     do
                     {
                         //find the next index

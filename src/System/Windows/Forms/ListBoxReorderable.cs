@@ -92,6 +92,13 @@ namespace System.Windows.Forms // NOSONAR
             }
         }
 
+        protected override void OnDragLeave(EventArgs e)
+        {
+            // A drag that leaves the list, to be dropped elsewhere or cancelled, stops the scrolling.
+            timerScroll.Enabled = false;
+            base.OnDragLeave(e);
+        }
+
         protected override void OnDragDrop(DragEventArgs e)
         {
             timerScroll.Enabled = false;
