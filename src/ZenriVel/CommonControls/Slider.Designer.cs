@@ -81,7 +81,7 @@ namespace ZenriVel.CommonControls
         public override Color BackColor
         {
             get => base.BackColor;
-            set { /* We want this control to always have a transparent back color*/ }
+            set => base.BackColor = Color.Transparent; // We want this control to always have a transparent back color
         }
 
         /// <summary>
@@ -251,7 +251,7 @@ namespace ZenriVel.CommonControls
                 }
             }
 
-            return success;
+            return success || base.PreProcessMessage(ref msg);
         }
 
         public void SetRange(int minValue, int maxValue)
@@ -396,6 +396,7 @@ namespace ZenriVel.CommonControls
                 else
                 {
                     ThumbClicked = false;
+                    ThumbState = SliderThumbState.Normal;
                 }
             }
 
@@ -507,7 +508,7 @@ namespace ZenriVel.CommonControls
         /// </summary>
         private void InitializeSlider()
         {
-            Value = Minimum;
+            this.value = Math.Min(Math.Max(value, Minimum), Maximum);
 
             this.trackRectangle = new Rectangle(
                 ClientRectangle.X + 4,
@@ -518,7 +519,7 @@ namespace ZenriVel.CommonControls
             // The length of one tick mark, based on the width of the track.
             tickSpace = (double) this.trackRectangle.Width / (Maximum - Minimum);
 
-            // We always start hot reset at the minimum value.
+            // The thumb starts at the current value.
             this.thumbRectangle.Size = Thumb.Size;
             this.thumbRectangle.X = this.XCoordinateFromValue();
             this.thumbRectangle.Y = 2 + this.trackRectangle.Y - this.thumbRectangle.Size.Height / 2;
@@ -582,7 +583,7 @@ namespace ZenriVel.CommonControls
         /// on the track.
         /// </returns>
         private int XCoordinateFromValue()
-            => (Maximum != 0 && trackRectangle.Width != 0)
+            => (Maximum != Minimum && trackRectangle.Width != 0)
             ? (int) ((value - Minimum) / (Maximum - Minimum) * trackRectangle.Width)
             : 0;
         #endregion
