@@ -71,7 +71,7 @@ public class ToolStripRadioButtonSplit : ToolStripSplitButton, IToolStripRadioBu
     {
         // For example, with A, B and C in group 1 and B checked, clicking A sets A.Checked. That
         // calls B.SetCheckValue(false) and C.SetCheckValue(false), and neither call loops again.
-        if (Parent != null && updateButtonGroup)
+        if (Parent != null && updateButtonGroup && Checked)
         {
             var otherControls = Parent.Items.OfType<IToolStripRadioButton>();
             foreach (var t in otherControls)
