@@ -56,7 +56,16 @@ public sealed class AviFrameGrabber : IFrameGrabber, IDisposable
     public void Open(CancellationToken token)
     {
         _lock.Wait(token);
-        _aviManager = new AviManager(Filename, OpenFileMode.Read);
+        try
+        {
+            _aviManager = new AviManager(Filename, OpenFileMode.Read);
+        }
+        catch
+        {
+            // With no manager, Close would not release the semaphore.
+            _lock.Release();
+            throw;
+        }
         _videoStream = _aviManager.GetVideoStream();
         Width = _videoStream.Width;
         Height = _videoStream.Height;

@@ -23,6 +23,7 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
 {
     private readonly ILogger _logger = Global.LogFactory.CreateLogger<WmvFrameGrabber>();
     private readonly SemaphoreSlim _lock;
+    private bool _lockTaken;
     private IWMSyncReader _buffer;
     private ushort _wStreamNum;
     /// <summary>
@@ -74,6 +75,7 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
         // Blocks while another grabber holds the same file; if the token is cancelled, the wait
         // throws before anything is opened.
         this._lock.Wait(token);
+        this._lockTaken = true;
         this._buffer = NativeMethods.CreateSyncReader(WMT_RIGHTS.WMT_RIGHT_PLAYBACK);
         this._buffer.Open(this.Filename);
         VideoInfoHeader videoInfoHeader1 = (VideoInfoHeader) null;
@@ -148,8 +150,13 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
                 Marshal.FinalReleaseComObject((object) this._buffer);
                 this._buffer = (IWMSyncReader) null;
             }
-            // Frees the semaphore taken in Open so another grabber of the same file can proceed.
-            this._lock.Release();
+            // Frees the semaphore taken in Open so another grabber of the same file can proceed;
+            // only once, and only if Open took it.
+            if (this._lockTaken)
+            {
+                this._lockTaken = false;
+                this._lock.Release();
+            }
         }
         catch (Exception ex)
         {
@@ -216,7 +223,7 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
                 IntPtr ppBuffer;
                 uint pcbBufferLength;
                 pSample.GetBufferAndLength(out ppBuffer, out pcbBufferLength);
-                Bitmap bitmap1 = new Bitmap(this.Width, this.Height, PixelFormat.Format24bppRgb);
+                using Bitmap bitmap1 = new Bitmap(this.Width, this.Height, PixelFormat.Format24bppRgb);
                 BitmapData bitmapdata = bitmap1.LockBits(new Rectangle(0, 0, ((System.Drawing.Image) bitmap1).Width, ((System.Drawing.Image) bitmap1).Height), ImageLockMode.WriteOnly, ((System.Drawing.Image) bitmap1).PixelFormat);
                 // Copies no more than both the sample and the bitmap can hold.
                 uint length = Math.Min(pcbBufferLength, this._oWbmpSize);
