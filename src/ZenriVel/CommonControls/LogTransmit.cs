@@ -14,6 +14,7 @@ using Newtonsoft.Json.Linq;
 public static class LogTransmit
 {
     private static bool _unhandledExceptionOpen;
+    private const string SendFailed = "Uh Oh! Something happened while trying to send the error message! ({0})\n\nBut we tried! ";
 
     public static async Task UnhandledException(RALLEREXLogFactory rallerexLogFactory, string exceptionType, Exception e, string? messageLine2 = null)
     {
@@ -142,11 +143,11 @@ public static class LogTransmit
                     }}});
             
             var response = await client.PostAsync(requestCrash).ConfigureAwait(false);
-            result = response.IsSuccessStatusCode ? "Thank you! The error has been sent.\n\nSorry about all of that :-(" : $"Uh Oh! Something happened while trying to send the error message! ({response.StatusCode})\n\nBut we tried! ";
+            result = response.IsSuccessStatusCode ? "Thank you! The error has been sent.\n\nSorry about all of that :-(" : string.Format(SendFailed, response.StatusCode);
         }
         catch (Exception e)
         {
-            result = $"Uh Oh! Something happened while trying to send the error message! ({e.Message})\n\nBut we tried! ";
+            result = string.Format(SendFailed, e.Message);
         }
 
         return result;
