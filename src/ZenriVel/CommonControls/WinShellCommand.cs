@@ -68,100 +68,100 @@ public static class WinShellCommand
             var symbol = cmd.Substring(pos, endPos - pos + 1);
             switch(symbol)
             {
-            case Resources.DayOfMoYshorthand:
+            case Resources.MonthNumber:
                 retval += time.ToString("%M");
                 break;
             case Resources.EscapedShellToken:
                 retval += Resources.ShellToken;
                 break;
-            case Resources.DayOfMoYfullname:
+            case Resources.MonthTwoDigits:
                 retval += time.ToString("MM");
                 break;
-            case Resources.DayOfMolowercase:
+            case Resources.DayTwoDigits:
                 retval += time.ToString("dd");
                 break;
-            case Resources.DayOfMoUpcase:
+            case Resources.DayTwoDigitsUpper:
                 retval += time.ToString("dd");
                 break;
-            case Resources.DayOfYearfullname:
+            case Resources.Year:
                 retval += time.ToString("yyyy");
                 break;
-            case Resources.DayOfYearUpcase:
+            case Resources.YearUpper:
                 retval += time.ToString("yyyy");
                 break;
-            case Resources.DayOfYearLowercase:
+            case Resources.YearTwoDigits:
                 retval += time.ToString("yy");
                 break;
-            case Resources.DayOfWeekfulllname:
+            case Resources.DayOfYear:
                 retval += time.DayOfYear.ToString("D");
                 break;
-            case Resources.DayLongname:
+            case Resources.LongDate:
                 retval += time.ToString("D");
                 break;
             case Resources.MonthName:
                 retval += time.ToString("MMMM");
                 break;
-            case Resources.DayOfWeekName:
+            case Resources.Weekday:
                 retval += time.DayOfWeek.ToString();
                 break;
-            case Resources.DayOfWeekName2:
+            case Resources.WeekdayName:
                 retval += time.ToString("dddd");
                 break;
-            case Resources.DayOfWeekName3:
+            case Resources.WeekdayAbbreviation:
                 retval += time.ToString("ddd");
                 break;
-            case Resources.DayShortName:
+            case Resources.DayNumber:
                 retval += time.ToString("%d");
                 break;
-            case Resources.TimName:
+            case Resources.HourTwoDigits:
                 retval += time.ToString("HH");
                 break;
-            case Resources.TimNameU:
+            case Resources.HourNumber:
                 retval += time.ToString("%H");
                 break;
-            case Resources.MinNamel:
+            case Resources.MinuteTwoDigits:
                 retval += time.ToString("mm");
                 break;
-            case Resources.MinNameU:
+            case Resources.MinuteNumber:
                 retval += time.ToString("%m");
                 break;
-            case Resources.TimeFullname:
+            case Resources.LongTime:
                 retval += time.ToString("T");
                 break;
-            case Resources.ShortMusicAlbum:
+            case Resources.Album:
                 retval += sequence.MusicAlbum ?? string.Empty;
                 break;
-            case Resources.ShortMusicArtist:
+            case Resources.Artist:
                 retval += sequence.MusicArtist ?? string.Empty;
                 break;
-            case Resources.FullMediaShort:
+            case Resources.MediaFile:
                 retval += Path.GetFileName(sequence.MediaFilename ?? string.Empty);
                 break;
-            case Resources.FullMediaLong:
+            case Resources.MediaPath:
                 retval += sequence.MediaFilename ?? string.Empty;
                 break;
-            case Resources.ShortMediaShort:
+            case Resources.MediaName:
                 retval += Path.GetFileNameWithoutExtension(sequence.MediaFilename ?? string.Empty);
                 break;
-            case Resources.ShortMusicTitle:
+            case Resources.Title:
                 retval += sequence.MusicTitle ?? string.Empty;
                 break;
-            case Resources.FullMusicAuthor:
+            case Resources.Author:
                 retval += sequence.Author ?? string.Empty;
                 break;
-            case Resources.FullDateTime:
+            case Resources.Created:
                 retval += sequence.CreatedAt ?? string.Empty;
                 break;
-            case Resources.FullSequenceShort:
+            case Resources.SequenceFile:
                 retval += Path.GetFileName(sequence.Filepath ?? string.Empty);
                 break;
-            case Resources.FullSequenceLong:
+            case Resources.SequencePath:
                 retval += sequence.Filepath ?? string.Empty;
                 break;
-            case Resources.ShortSequence:
+            case Resources.SequenceName:
                 retval += Path.GetFileNameWithoutExtension(sequence.Filepath ?? string.Empty);
                 break;
-            case Resources.FullAuthor:
+            case Resources.ModifiedBy:
                 retval += sequence.ModifiedBy ?? string.Empty;
                 break;
             default:
