@@ -13,10 +13,10 @@ using Microsoft.Win32;
 public class WinNetworkPrefLoader : IDisposable
 {
     // Where Save writes a configuration and Load finds it again: the key
-    // Shared\<NetworkGuid><id>, whose id Networks\<NetworkValueName> holds.
+    // Shared\<NetworkKeyPrefix><id>, whose id Networks\<NetworkValueName> holds.
     private const string Networks = Constants.NetworkSubKey;
     private const string NetworkValueName = Constants.NetworkIdKey;
-    private const string NetworkGuid = RALLEREXRegistry.NetworkKeyPrefix;
+    private const string NetworkKeyPrefix = RALLEREXRegistry.NetworkKeyPrefix;
     private const string SaveTime = "SaveTime";
     private const string DateTimeFormatCode = "s";
     private const string CommListenerPort = "CommListenerPort";
@@ -90,7 +90,7 @@ public class WinNetworkPrefLoader : IDisposable
 
             if (readKey != null)
             {
-                NetworkPreferences.Instance.CommListenerPort = (int)(readKey.GetValue(CommListenerPort) ?? 8837);
+                NetworkPreferences.Instance.CommListenerPort = (int)(readKey.GetValue(CommListenerPort) ?? NetworkPreferences.DefaultCommListenerPort);
 
                 LoadRallerexNetworksFromReg(readKey, NetworkPreferences.Instance.RALLEREXNetworks[0]);
 
@@ -102,7 +102,7 @@ public class WinNetworkPrefLoader : IDisposable
                     LoadRallerexNetworksFromReg(rk, current);
                 }
 
-                for (var univ = 1; univ <= 999; univ++)
+                for (var univ = 1; univ <= NetworkPreferences.DmxUniverses; univ++)
                 {
                     var curNet = NetworkPreferences.Instance.GetDmxNetworkInfo(univ);
                     var univForKey = NetworkDMX + univ.ToString(CultureInfo.InvariantCulture);
@@ -126,7 +126,7 @@ public class WinNetworkPrefLoader : IDisposable
 
         var newGuid = RALLEREXRegistry.CreateNewNetworkGuid();
 
-        var netSubKey = NetworkGuid + newGuid;
+        var netSubKey = NetworkKeyPrefix + newGuid;
 
         using (var regKey = Registry.CurrentUser.CreateSubKey(RALLEREXRegistry.SharedSubKeyName(netSubKey)))
         {
@@ -142,7 +142,7 @@ public class WinNetworkPrefLoader : IDisposable
                 LoadNetworksIntoReg(rk, NetworkPreferences.Instance.RALLEREXNetworks[i]);
             }
 
-            for (var univ = 1; univ <= 999; univ++)
+            for (var univ = 1; univ <= NetworkPreferences.DmxUniverses; univ++)
             {
                 var univName = NetworkDMX + univ.ToString(CultureInfo.InvariantCulture);
                 using var rk = regKey.CreateSubKey(univName);
@@ -183,7 +183,7 @@ public class WinNetworkPrefLoader : IDisposable
             {
                 foreach (var subKey in all.GetSubKeyNames())
                 {
-                    if (subKey.StartsWith(NetworkGuid, StringComparison.OrdinalIgnoreCase) && !subKey.Equals(newKey, StringComparison.OrdinalIgnoreCase))
+                    if (subKey.StartsWith(NetworkKeyPrefix, StringComparison.OrdinalIgnoreCase) && !subKey.Equals(newKey, StringComparison.OrdinalIgnoreCase))
                     {
                         using var single = all.OpenSubKey(subKey);
 
@@ -295,12 +295,12 @@ public class WinNetworkPrefLoader : IDisposable
         }
 
         var regKey = RALLEREXRegistry.SharedSubKeyName(EXPORT_TEMP_KEY_NAME);
-        var realKeyName = @"HKEY_CURRENT_USER\" + regKey;
+        var realKeyName = RegPath + regKey;
 
         //Create a new GUID/type for the imported one
         var newGuid = RALLEREXRegistry.CreateNewNetworkGuid();
-        var destSubKey = NetworkGuid + newGuid;
-        var destKeyName = @"HKEY_CURRENT_USER\" + RALLEREXRegistry.SharedSubKeyName(destSubKey);
+        var destSubKey = NetworkKeyPrefix + newGuid;
+        var destKeyName = RegPath + RALLEREXRegistry.SharedSubKeyName(destSubKey);
 
         //Delete/clear out any temp keys
         RunRegExeCommand($@"delete ""{realKeyName}"" /f", false);
@@ -310,8 +310,7 @@ public class WinNetworkPrefLoader : IDisposable
 
         using (var rk = Registry.CurrentUser.CreateSubKey(regKey))
         {
-            var ds = DateTime.Now;
-            rk.SetValue(SaveTime, ds.ToString(DateTimeFormatCode));
+            rk.SetValue(SaveTime, DateTime.Now.ToString(DateTimeFormatCode));
         }
 
         //Copy the imported key to the new network key
