@@ -114,16 +114,16 @@ public class RALLEREXRegistry : INotifyPropertyChanged, ISettings
 
         SpectrogramColorScheme = "";
 
-        d_defaultCustomBulbColor = ColorUtils.FromArgb(GetIntegerValue(SEKeyName(Constants.SEColorKey), Constants.CustomBulbColorKey, sbyte.MinValue));
+        d_defaultCustomBulbColor = ColorUtils.FromArgb(GetIntegerValue(SEKeyName(Constants.SEColorKey), Constants.CustomBulbColorKey, -128));
         d_forcePostInstallUpdate = GetBooleanValue(SharedKeyName, Constants.ForcePostInstallUpdateKey, defaultValue: false);
 
         var rowOrder = GetIntegerValue(SEKeyName(Constants.MotionKey), Constants.RowOrderKey, 0);
         if (Enum.IsDefined(typeof(MotionRowOrder), rowOrder))
             d_motionRowOrder = (MotionRowOrder)rowOrder;
 
-        rowOrder = GetIntegerValue(SharedKeyName, VisualControls.TelemetryOptionKey, 0);
-        if (Enum.IsDefined(typeof(TelemetryOptions), rowOrder))
-            d_telemetryOption = (TelemetryOptions)rowOrder;
+        var telemetryOption = GetIntegerValue(SharedKeyName, VisualControls.TelemetryOptionKey, 0);
+        if (Enum.IsDefined(typeof(TelemetryOptions), telemetryOption))
+            d_telemetryOption = (TelemetryOptions)telemetryOption;
 
         CustomBackColor = SkiaSharp.SKColors.White;
         CustomForeColor = SkiaSharp.SKColors.Blue;
@@ -135,14 +135,14 @@ public class RALLEREXRegistry : INotifyPropertyChanged, ISettings
 
         if ( sharedColorKey != null )
         {
-            int fore_Color = (int?)sharedColorKey.GetValue(Constants.ForeColorKey)  ?? 0xFF0000;
-            CustomForeColor = ColorUtils.FromS4Color( fore_Color );
+            int foreColor = (int?)sharedColorKey.GetValue(Constants.ForeColorKey)  ?? 0xFF0000;
+            CustomForeColor = ColorUtils.FromS4Color( foreColor );
 
-            int back_Color = (int?)sharedColorKey.GetValue(Constants.BackColorKey)  ?? 0xFFFFFF;
-            CustomBackColor = ColorUtils.FromS4Color( back_Color );
+            int backColor = (int?)sharedColorKey.GetValue(Constants.BackColorKey)  ?? 0xFFFFFF;
+            CustomBackColor = ColorUtils.FromS4Color( backColor );
 
-            int mark_Color = (int?)sharedColorKey.GetValue(Constants.MarkColorKey)  ?? 0;
-            CustomMarkerColor = ColorUtils.FromS4Color( mark_Color );
+            int markColor = (int?)sharedColorKey.GetValue(Constants.MarkColorKey)  ?? 0;
+            CustomMarkerColor = ColorUtils.FromS4Color( markColor );
 
             int useSpec = (int?)sharedColorKey.GetValue(Constants.UseSpecColorKey) ?? 0;
             UseSpectrogramColors = useSpec != 0;
