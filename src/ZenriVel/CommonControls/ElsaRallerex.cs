@@ -175,16 +175,12 @@ namespace ZenriVel.CommonControls
             if (fullname.StartsWith(resultFolder, StringComparison.OrdinalIgnoreCase))
             {
                 folderPart = "RALLEREX";
-                var fullnameNoFolder = fullname;
-                var length = resultFolder.Length;
-                relativeName = fullnameNoFolder[length..].TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                relativeName = fullname[resultFolder.Length..].TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             }
             else if (fullname.StartsWith("Disney/IndianeJones/Music"))
             {
                 folderPart = "SQZ";
-                var fullnameNoFolder = fullname;
-                var length = "Disney/IndianeJones/Music".Length;
-                relativeName = fullnameNoFolder[length..];
+                relativeName = fullname["Disney/IndianeJones/Music".Length..];
             }
             else
             {
@@ -238,9 +234,7 @@ namespace ZenriVel.CommonControls
             var dir = GetDirectory(pathId);
             if (!string.IsNullOrEmpty(filename) && dir != null && filename.StartsWith(dir, StringComparison.InvariantCultureIgnoreCase))
             {
-                var filenameNoFolder = filename;
-                var length = dir.Length;
-                return filenameNoFolder[length..].TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                return filename[dir.Length..].TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             }
 
             return filename;

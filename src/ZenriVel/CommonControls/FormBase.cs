@@ -185,11 +185,10 @@ namespace ZenriVel.CommonControls
             var formName = FixName(name);
 
             // Look up registry data for this form name
-            if (LocationData.TryGetValue(formName, out FormLocation value))
+            if (LocationData.TryGetValue(formName, out FormLocation cur))
             {
                 // Restore Location relative to parent owner
                 logger.Value.LogInformation("FormBase.RestoreLocation: " + formName);
-                FormLocation cur = value;
                 Point formLocation = cur.Location;
                 // Saved positions of owned forms are offsets, so the owner's current position is
                 // added back. For example, offset (200,150) with the owner now at (400,100) gives
@@ -304,9 +303,9 @@ namespace ZenriVel.CommonControls
                     formKey.SetValue("Minimized", locObj.Value.Minimized.ToString()!);
 
                     using Microsoft.Win32.RegistryKey? splitterNameKey = formKey.CreateSubKey("SplitContainers");
-                    foreach (KeyValuePair<string, double> chi in locObj.Value.SplitContainerPct)
+                    foreach (KeyValuePair<string, double> splitter in locObj.Value.SplitContainerPct)
                     {
-                        splitterNameKey?.SetValue(chi.Key, chi.Value);
+                        splitterNameKey?.SetValue(splitter.Key, splitter.Value);
                     }
                 }
             }
@@ -347,17 +346,17 @@ namespace ZenriVel.CommonControls
 
                         if (formKey.GetValue("Location") is string pointValue)
                         {
-                            if (pointConverter.ConvertFromInvariantString(pointValue) is Point temp1)
+                            if (pointConverter.ConvertFromInvariantString(pointValue) is Point location)
                             {
-                                loc.Location = temp1;
+                                loc.Location = location;
                             }
                         }
 
                         if (formKey.GetValue("Size") is string sizeValue)
                         {
-                            if (sizeConverter.ConvertFromInvariantString(sizeValue) is Size temp2)
+                            if (sizeConverter.ConvertFromInvariantString(sizeValue) is Size size)
                             {
-                                loc.Size = temp2;
+                                loc.Size = size;
                             }
                         }
 

@@ -56,8 +56,8 @@ namespace ZenriVel.CommonControls
 
             // Get the tag objects of the subitems and perform the comparison in these;
             // Use a regular text-based case-insensitive comparison in case the item tags do not provide a comparer.
-            if (null != (xSubItem.Tag as IComparable) && null != ySubItem.Tag as IComparable)
-                compareResult = ((IComparable)xSubItem.Tag).CompareTo(ySubItem.Tag);
+            if (xSubItem.Tag is IComparable xTag && ySubItem.Tag is IComparable)
+                compareResult = xTag.CompareTo(ySubItem.Tag);
             else
                 compareResult = objectCompare.Compare(xSubItem.Text, ySubItem.Text);
 

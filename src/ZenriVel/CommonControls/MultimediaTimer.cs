@@ -14,10 +14,10 @@ public class MultimediaTimer : IMultimediaTimer, IDisposable
     private readonly ILogger<MultimediaTimer> _logger;
 
     private readonly object _locker;
-    private readonly NativeMethods.TimerCallback _timerCellBack;
+    private readonly NativeMethods.TimerCallback _timerCallback;
 
     bool _disposed;
-    GCHandle _Handle;
+    GCHandle _handle;
     uint _timerId;
 
 
@@ -33,7 +33,7 @@ public class MultimediaTimer : IMultimediaTimer, IDisposable
             if ( disposing )
                 Stop();
 
-            _Handle.Free();
+            _handle.Free();
         }
 
         _disposed = true;
@@ -49,8 +49,8 @@ public class MultimediaTimer : IMultimediaTimer, IDisposable
         this.AutoReset = true;
         this.Enabled = false;
 
-        _timerCellBack = OnTimedEvent;
-        _Handle = GCHandle.Alloc( _timerCellBack );
+        _timerCallback = OnTimedEvent;
+        _handle = GCHandle.Alloc( _timerCallback );
     }
 
 
@@ -117,7 +117,7 @@ public class MultimediaTimer : IMultimediaTimer, IDisposable
 
             NativeMethods.fuEvent flags = AutoReset ? NativeMethods.fuEvent.TIME_PERIODIC : 0;
 
-            _timerId = NativeMethods.timeSetEvent( (uint)Interval, 0, _timerCellBack, (nuint)0, (uint)flags );
+            _timerId = NativeMethods.timeSetEvent( (uint)Interval, 0, _timerCallback, (nuint)0, (uint)flags );
 
             if ( _timerId == 0 )
                 throw new Exception( "Unable to create multimedia timer" );
