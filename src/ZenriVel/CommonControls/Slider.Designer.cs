@@ -111,7 +111,7 @@ namespace ZenriVel.CommonControls
 
         /// <summary>
         /// Gets or sets the max value. This is observable, but not necessarily intuitive; the slider needs to have a positive range
-        /// in order to function properly. If the slider does not do what you expCt, see if you perhaps need to reverse the upper/lower bounds.
+        /// in order to function properly. If the slider does not do what you expect, see if you perhaps need to reverse the upper/lower bounds.
         /// <see cref="Minimum"/>, <see cref="Maximum"/>
         /// </summary>
         [Category("Behavior")]
@@ -120,8 +120,8 @@ namespace ZenriVel.CommonControls
         public int Maximum { get; set; }
 
         /// <summary>
-        /// Gets or sets the max value. This is observable, but not necessarily intuitive; the slider needs to have a positive range
-        /// in order to function properly. If the slider does not do what you expCt, see if you perhaps need to reverse the upper/lower bounds.
+        /// Gets or sets the min value. This is observable, but not necessarily intuitive; the slider needs to have a positive range
+        /// in order to function properly. If the slider does not do what you expect, see if you perhaps need to reverse the upper/lower bounds.
         /// <see cref="Maximum"/>, <see cref="Minimum"/>
         /// </summary>
         [Category("Behavior")]
@@ -193,7 +193,7 @@ namespace ZenriVel.CommonControls
                 thumbState = value;
                 Invalidate();
 
-                // Infinité nag loop starts here
+                // Infinite nag loop starts here
                 if (thumbState == SliderThumbState.Hot)
                 {
                     CheckThumbstate();
