@@ -107,11 +107,11 @@ public sealed class AviFrameGrabber : IFrameGrabber, IDisposable
             return null;
         }
         // The cast truncates: at 25 fps, 1999 ms gives 49.975, which becomes frame 49.
-        int num = (int)(_videoStream.FrameRate * (double)millisecond / 1000.0);
+        int frame = (int)(_videoStream.FrameRate * (double)millisecond / 1000.0);
         // Times before the start or past the last frame return null.
-        if (num >= 0 && num < _videoStream.CountFrames)
+        if (frame >= 0 && frame < _videoStream.CountFrames)
         {
-            return _videoStream.GetBitmap(num);
+            return _videoStream.GetBitmap(frame);
         }
         return null;
     }

@@ -78,13 +78,13 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
         this._lockTaken = true;
         this._buffer = NativeMethods.CreateSyncReader(WMT_RIGHTS.WMT_RIGHT_PLAYBACK);
         this._buffer.Open(this.Filename);
-        VideoInfoHeader videoInfoHeader1 = (VideoInfoHeader) null;
-        uint num1 = uint.MaxValue;
-        bool flag = false;
+        VideoInfoHeader videoInfo = null;
+        uint videoOutput = uint.MaxValue;
+        bool found = false;
         uint pdwOutputs;
         this._buffer.GetOutputCount(out pdwOutputs);
-        // The flag stops the loop at the first video output that has a VideoInfo format.
-        for (uint index = 0; index < pdwOutputs && !flag; ++index)
+        // The loop stops at the first video output that has a VideoInfo format.
+        for (uint index = 0; index < pdwOutputs && !found; ++index)
         {
             IWMOutputMediaProps pOutput;
             this._buffer.GetOutputProps(index, out pOutput);
@@ -92,48 +92,47 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
             pOutput.GetType(out pType);
             if (pType == MediaTypes.WMMEDIATYPE_Video)
             {
-                num1 = index;
+                videoOutput = index;
                 this._buffer.GetStreamNumberForOutput(index, out this._wStreamNum);
-                IntPtr num2 = IntPtr.Zero;
+                IntPtr mediaType = IntPtr.Zero;
                 try
                 {
                     uint pcbType = 0;
                     // The first call only fills in the size needed, so the buffer for the second
                     // call can be allocated to fit.
                     pOutput.GetMediaType(IntPtr.Zero, ref pcbType);
-                    num2 = Marshal.AllocCoTaskMem((int) pcbType);
-                    pOutput.GetMediaType(num2, ref pcbType);
-                    WM_MEDIA_TYPE structure = (WM_MEDIA_TYPE) Marshal.PtrToStructure(num2, typeof (WM_MEDIA_TYPE));
+                    mediaType = Marshal.AllocCoTaskMem((int) pcbType);
+                    pOutput.GetMediaType(mediaType, ref pcbType);
+                    WM_MEDIA_TYPE structure = (WM_MEDIA_TYPE) Marshal.PtrToStructure(mediaType, typeof (WM_MEDIA_TYPE));
                     if (structure.formattype == MediaTypes.WMFORMAT_VideoInfo)
                     {
-                        VideoInfoHeader videoInfoHeader2 = (VideoInfoHeader) Marshal.PtrToStructure(structure.pbFormat, typeof (VideoInfoHeader));
-                        videoInfoHeader1 = videoInfoHeader2;
-                        this.Width = videoInfoHeader2.BmiHeader.Width;
-                        this.Height = videoInfoHeader2.BmiHeader.Height;
+                        videoInfo = (VideoInfoHeader) Marshal.PtrToStructure(structure.pbFormat, typeof (VideoInfoHeader));
+                        this.Width = videoInfo.BmiHeader.Width;
+                        this.Height = videoInfo.BmiHeader.Height;
                         // Adding 3 and clearing the low two bits rounds the 24-bit row up to a
                         // multiple of 4, e.g. width 641 gives 1923 bytes, then 1926, then 1924.
-                        int num3 = this.Width * 3 + 3 & 2147483644;
-                        this._oWbmpSize = (uint) (num3 * this.Height);
+                        int stride = this.Width * 3 + 3 & 2147483644;
+                        this._oWbmpSize = (uint) (stride * this.Height);
                         WMHeaderInfo wmHeaderInfo = new WMHeaderInfo((IWMHeaderInfo) this._buffer);
                         WM_Attr attribute = wmHeaderInfo.GetAttribute(AKd98bXkTUqLrvN6Sp.XZyQmOCDN9C6FTWlrb.qMOOpcyMp(493936843 ^ 493916897));
                         // Dividing by 10000 matches the factor GetFrameAt uses to turn
                         // milliseconds into reader time.
                         this.Duration = Convert.ToInt64(attribute.Value) / 10000L;
-                        flag = true;
+                        found = true;
                     }
                 }
                 finally
                 {
-                    if (num2 != IntPtr.Zero)
-                        Marshal.FreeCoTaskMem(num2);
+                    if (mediaType != IntPtr.Zero)
+                        Marshal.FreeCoTaskMem(mediaType);
                 }
             }
         }
-        if (num1 == uint.MaxValue || videoInfoHeader1 == null || videoInfoHeader1.BmiHeader.Width <= 0 || videoInfoHeader1.BmiHeader.Height <= 0)
+        if (videoOutput == uint.MaxValue || videoInfo == null || videoInfo.BmiHeader.Width <= 0 || videoInfo.BmiHeader.Height <= 0)
             throw new Exception(AKd98bXkTUqLrvN6Sp.XZyQmOCDN9C6FTWlrb.qMOOpcyMp(29246));
         // BitConverter gives the 4-byte integer form that a BOOL setting takes.
         byte[] bytes = BitConverter.GetBytes(1);
-        this._buffer.SetOutputSetting(num1, AKd98bXkTUqLrvN6Sp.XZyQmOCDN9C6FTWlrb.qMOOpcyMp(29308), WMT_ATTR_DATATYPE.WMT_TYPE_BOOL, bytes, (ushort) bytes.Length);
+        this._buffer.SetOutputSetting(videoOutput, AKd98bXkTUqLrvN6Sp.XZyQmOCDN9C6FTWlrb.qMOOpcyMp(29308), WMT_ATTR_DATATYPE.WMT_TYPE_BOOL, bytes, (ushort) bytes.Length);
         // Passing false makes the reader hand back decoded samples for this stream, which
         // GetNextFrame copies as raw pixels.
         this._buffer.SetReadStreamSamples(this._wStreamNum, false);
@@ -144,11 +143,11 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
         try
         {
             this._cachedFrame?.Dispose();
-            this._cachedFrame = (SKBitmap) null;
+            this._cachedFrame = null;
             if (this._buffer != null)
             {
-                Marshal.FinalReleaseComObject((object) this._buffer);
-                this._buffer = (IWMSyncReader) null;
+                Marshal.FinalReleaseComObject(this._buffer);
+                this._buffer = null;
             }
             // Frees the semaphore taken in Open so another grabber of the same file can proceed;
             // only once, and only if Open took it.
@@ -167,37 +166,37 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
     public SKBitmap GetFrameAt(long msec)
     {
         // 1 ms is 10000 reader units, so 1500 ms becomes 15,000,000.
-        ulong num1 = (ulong) (msec * 10000L);
-        ulong num2 = this._thisSampleTime + this._thisSampleDuration;
+        ulong time = (ulong) (msec * 10000L);
+        ulong sampleEnd = this._thisSampleTime + this._thisSampleDuration;
         if (this._cachedFrame != null)
         {
-            if (num1 >= this._thisSampleTime && num1 < num2)
+            if (time >= this._thisSampleTime && time < sampleEnd)
                 return this._cachedFrame;
             this._cachedFrame.Dispose();
-            this._cachedFrame = (SKBitmap) null;
+            this._cachedFrame = null;
         }
         // Counts whole samples between the end of the current one and the target; a target before
         // that end, or an unknown duration, gives 6 so the seek branch runs. At 30 fps (333,333
         // units), 200 ms gives (2,000,000 - 333,333) / 333,333 = 5 and the loop reads 6 frames,
         // while 300 ms gives 8 and seeks.
-        long num3 = num1 >= num2 && this._thisSampleDuration != 0UL ? (long) ((num1 - num2) / this._thisSampleDuration) : 6L;
-        if (num3 > 5L)
+        long samplesToSkip = time >= sampleEnd && this._thisSampleDuration != 0UL ? (long) ((time - sampleEnd) / this._thisSampleDuration) : 6L;
+        if (samplesToSkip > 5L)
         {
             if (this._buffer != null)
             {
                 // A duration of 0 reads from the target to the end of the file.
-                this._buffer.SetRange(num1, 0L);
+                this._buffer.SetRange(time, 0L);
                 this._cachedFrame = this.GetNextFrame();
                 return this._cachedFrame;
             }
         }
         else
         {
-            while (num3 >= 0L)
+            while (samplesToSkip >= 0L)
             {
                 this._cachedFrame?.Dispose();
                 this._cachedFrame = this.GetNextFrame();
-                --num3;
+                --samplesToSkip;
             }
         }
         return this._cachedFrame;
@@ -206,9 +205,9 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
     public SKBitmap GetNextFrame()
     {
         if (this._buffer == null)
-            return (SKBitmap) null;
-        SKBitmap skBitmap = (SKBitmap) null;
-        INSSBuffer pSample = (INSSBuffer) null;
+            return null;
+        SKBitmap skBitmap = null;
+        INSSBuffer pSample = null;
         try
         {
             SampleFlag pdwFlags;
@@ -223,27 +222,26 @@ public sealed class WmvFrameGrabber : IFrameGrabber, IDisposable
                 IntPtr ppBuffer;
                 uint pcbBufferLength;
                 pSample.GetBufferAndLength(out ppBuffer, out pcbBufferLength);
-                using Bitmap bitmap1 = new Bitmap(this.Width, this.Height, PixelFormat.Format24bppRgb);
-                BitmapData bitmapdata = bitmap1.LockBits(new Rectangle(0, 0, ((System.Drawing.Image) bitmap1).Width, ((System.Drawing.Image) bitmap1).Height), ImageLockMode.WriteOnly, ((System.Drawing.Image) bitmap1).PixelFormat);
+                using Bitmap bitmap = new Bitmap(this.Width, this.Height, PixelFormat.Format24bppRgb);
+                BitmapData bitmapdata = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.WriteOnly, bitmap.PixelFormat);
                 // Copies no more than both the sample and the bitmap can hold.
                 uint length = Math.Min(pcbBufferLength, this._oWbmpSize);
                 NativeMethods.CopyMemory(bitmapdata.Scan0, ppBuffer, length);
-                bitmap1.UnlockBits(bitmapdata);
-                ((System.Drawing.Image) bitmap1).RotateFlip(RotateFlipType.RotateNoneFlipY);
-                Bitmap bitmap2 = bitmap1;
-                skBitmap = SkiaBitmapUtils.ToSKBitmap(bitmap2);
+                bitmap.UnlockBits(bitmapdata);
+                bitmap.RotateFlip(RotateFlipType.RotateNoneFlipY);
+                skBitmap = SkiaBitmapUtils.ToSKBitmap(bitmap);
             }
         }
         catch (COMException ex)
         {
             // Any COM error while reading yields null instead of an exception.
-            skBitmap = (SKBitmap) null;
+            skBitmap = null;
         }
         finally
         {
             // Each sample is released whether or not a bitmap was made from it.
             if (pSample != null)
-                Marshal.FinalReleaseComObject((object) pSample);
+                Marshal.FinalReleaseComObject(pSample);
         }
         return skBitmap;
     }
