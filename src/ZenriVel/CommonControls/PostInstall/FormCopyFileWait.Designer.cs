@@ -52,7 +52,7 @@ namespace ZenriVel.CommonControls.PostInstall
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "FormCopyFileWait";
             this.Text = "Please Wait";
-            this.Shown += new System.EventHandler(this.FormLoadFileWait_Shown);
+            this.Shown += new System.EventHandler(this.FormCopyFileWait_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -31,7 +31,7 @@ namespace ZenriVel.CommonControls.PostInstall
 
         #endregion
 
-        private async void FormLoadFileWait_Shown(object sender, EventArgs e)
+        private async void FormCopyFileWait_Shown(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(FromPath) || string.IsNullOrEmpty(ToPath))
                 return;
